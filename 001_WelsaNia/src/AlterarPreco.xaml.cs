@@ -1,0 +1,80 @@
+using WelsaNia.Model;
+using System;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using ZXing.Net.Mobile.Forms;
+
+namespace WelsaNia
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class AlterarPreco : ContentPage
+    {
+        string vBrowser = "http://203.0.113.50:8082/lojaprecos/vda2/admPreco.aspx?USER=" + WelsaNia.App.USER;
+        public AlterarPreco()
+        {
+            InitializeComponent();
+            vBrowser = "http://203.0.113.50:8082/lojaprecos/vda2/admPreco.aspx?EAN=" + CodificaEan(mycode.Text) + "&USER=" + WelsaNia.App.USER;
+            Browser.Source = vBrowser;
+        }
+
+        private static string CodificaEan(string ean)
+        {
+            return Uri.EscapeDataString(ean ?? string.Empty);
+        }
+
+        private void Btnconsultar_Clicked(object sender, EventArgs e)
+        {
+            clsTesteHttp testahttp = new clsTesteHttp();
+            try
+            {
+                if (testahttp.TestaHttp() == "ERRO")
+                {
+                    DisplayAlert("ERRO", "Servidor não localizado", "Cancelar");
+                    return;
+                }
+                vBrowser = "http://203.0.113.50:8082/lojaprecos/vda2/admPreco.aspx?EAN=" + CodificaEan(mycode.Text) + "&USER=" + WelsaNia.App.USER;
+                Browser.Source = vBrowser;
+            }
+            catch
+            {
+            }
+        }
+
+        private async void Scan_Clicked(object sender, EventArgs e)
+        {
+            clsTesteHttp testahttp = new clsTesteHttp();
+            if (testahttp.TestaHttp() == "ERRO")
+            {
+                Browser.Source = testahttp.BrowserLocal();
+                return;
+            }
+
+            var scan = new ZXingScannerPage();
+            await Navigation.PushAsync(scan);
+
+            string vCode = "";
+            scan.OnScanResult += (result) =>
+            {
+                Device.BeginInvokeOnMainThread(async () =>
+                {
+                    await Navigation.PopAsync();
+
+                    mycode.Text = result.Text;
+                    vCode = result.Text;
+                    string vUrl = "http://203.0.113.50:8082/lojaprecos/vda2/admPreco.aspx?EAN=" + CodificaEan(mycode.Text) + "&USER=" + WelsaNia.App.USER;
+                    try
+                    {
+                        Browser.Source = vUrl;
+                    }
+                    catch
+                    {
+                    }
+                });
+            };
+        }
+
+        private void ListaPrco_Clicked(object sender, EventArgs e)
+        {
+        }
+    }
+}

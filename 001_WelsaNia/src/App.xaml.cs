@@ -1,0 +1,92 @@
+using System;
+using Xamarin.Forms;
+using WelsaNia.Model;
+using WelsaNia.Services;
+
+using Xamarin.Forms.Xaml;
+using Plugin.DeviceInfo;
+using Newtonsoft.Json.Linq;
+
+namespace WelsaNia
+{
+    public partial class App : Xamarin.Forms.Application
+    {
+        public static string SessionCode;
+        public static string USER;
+        public static string Cargo;
+        public static string Serie;
+
+        public App()
+        {
+            InitializeComponent();
+
+            clsTesteHttp htpv2 = new clsTesteHttp();
+            // Only an exact "ERRO" result shows the connection message; any exception from the
+            // check is swallowed and startup goes on to the device lookup.
+            try { if (htpv2.TestaHttp() == "ERRO") 
+            {
+                    Label bt = new Label
+                    {
+                        Text = "Verifique sua conexão",
+                        VerticalOptions = LayoutOptions.CenterAndExpand,
+                        HorizontalOptions = LayoutOptions.CenterAndExpand,
+                        FontSize = 14,
+                    };
+
+                    MainPage = new ContentPage
+                    {
+                        Content = new StackLayout
+                        {
+                            Children =
+                    {
+                        bt,
+                    }
+                        }
+                    };
+
+                    // Returning here keeps the device lookup below from replacing the message
+                    // page.
+                    return;
+                }
+            }catch { }
+
+
+
+
+            IConfig rs2 = DependencyService.Get<IConfig>();
+
+            string serie = CrossDeviceInfo.Current.Id;
+
+            // The stored record is semicolon-separated; fields 1 to 3 hold session code, user and
+            // role, and field 0 is not read.
+            string[] listavalores = rs2.SelectApenasSerie(serie).Split(';');
+
+            // A single field means this device is not registered, so the setup screen opens.
+            if (listavalores.Length > 1)
+            {
+                SessionCode = listavalores[1];
+                USER = listavalores[2];
+                Cargo = listavalores[3];
+
+                MainPage = new MainMasterPage();
+            }
+            else
+            {
+                MainPage = new inicio();
+            }
+        }
+
+        protected override void OnStart()
+        {
+            
+        }
+
+        protected override void OnSleep()
+        {
+        }
+
+        protected override void OnResume()
+        {
+        }
+    }
+}

@@ -1,0 +1,88 @@
+using System;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using ZXing.Net.Mobile.Forms;
+using System.Xml.Serialization;
+using WelsaNia;
+using WelsaNia.Model;
+
+namespace WelsaNia
+{
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class AudiPreco : ContentPage
+	{
+		public AudiPreco ()
+		{
+			InitializeComponent ();
+			filial.Text = App.var011;
+		}
+
+		private async void Scan_Clicked(object sender, EventArgs e)
+		{
+			clsTesteHttp vsetun = new clsTesteHttp();
+			// The server is probed before the scanner opens; when it reports "ERRO", the local
+			// page is shown and no scan starts.
+			if (vsetun.TestaHttp() == "ERRO")
+			{
+				Browser.Source = vsetun.BrowserLocal();
+			}
+			else
+			{
+				ZXingScannerPage scan = new ZXingScannerPage();
+
+				await Navigation.PushAsync(scan);
+
+				var vCode = "";
+
+				// OnScanResult fires off the UI thread, so the pop and the field updates are
+				// marshalled to the main thread. A new handler is added on each click, on a new
+				// scanner page.
+				scan.OnScanResult += (result) =>
+
+				Device.BeginInvokeOnMainThread(async () =>
+				{
+					await Navigation.PopAsync();
+					mycode.Text = result.Text;
+					vCode = result.Text;
+
+					// The scanned code and the branch go into the query string unencoded.
+					string myweb = "http://203.0.113.10:8082/lojaexemplo/frmAudPreco.aspx?EAN=" + vCode + "&LOJA=" + filial.Text;
+				    try { 
+					this.Browser.Source = myweb; } catch { }
+				});
+			};
+		}
+
+
+		private void Btnconsultar_Clicked(object sender, EventArgs e)
+		{
+			clsTesteHttp visetur = new clsTesteHttp();
+			try {
+			if (visetur.TestaHttp() == "ERRO")
+			{
+				// The alert is not awaited, so the method returns at once.
+				DisplayAlert("ERRO", "Servidor não localizado", "Cancelar");
+				return;
+			} else
+			{
+
+					string myweb = "http://203.0.113.10:8082/lojaexemplo/frmAudPreco.aspx?EAN=" + mycode.Text + "&LOJA=" + filial.Text;
+					Browser.Source = myweb;
+			}
+			} catch { }
+		}
+
+		private void ListaPrco_Clicked(object sender, EventArgs e)
+		{
+			clsTesteHttp ouramario = new clsTesteHttp();
+			if (ouramario.TestaHttp() == "ERRO")
+			{
+				Browser.Source = ouramario.BrowserLocal();
+			} else {
+				string myweb = "http://203.0.113.10:8082/lojaexemplo/frmlistaprc.aspx?FILIAL=" + filial.Text;
+				Browser.Source = myweb;
+			}
+		}
+	}
+
+}

@@ -1,0 +1,87 @@
+using System;
+using System.Net.NetworkInformation;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using WelsaNia.Model;
+using ZXing;
+using ZXing.Net.Mobile.Forms;
+using Newtonsoft.Json;
+
+namespace WelsaNia
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ConsEstq : ContentPage
+    {
+        public ConsEstq()
+        {
+            InitializeComponent();
+        }
+
+        async void Scan_Clicked(object sender, EventArgs e)
+        {
+            clsTesteHttp pClasse = new clsTesteHttp();
+            String Status;
+
+            Status = pClasse.TestaHttp();
+            if (Status == "ERRO")
+            {
+                Browser.Source = pClasse.BrowserLocal();
+                return;
+            }
+            ZXingScannerPage scan = new ZXingScannerPage();
+            await Navigation.PushAsync(scan); //segue para a tela do scanner
+
+            string vCode = "";
+            scan.OnScanResult += (result) =>
+              Device.BeginInvokeOnMainThread(async () =>
+              {
+                  await Navigation.PopAsync();
+                  mycode.Text = result.Text;
+                  vCode = result.Text;
+                  try
+                  {
+                      Browser.Source = "http://203.0.113.10:8082/meldario/frmconsped.aspx?EAN=" + vCode;
+                  }
+                  catch
+                  {
+                  }
+                  DependencyService.Get<IConfig>().VerificaEstoque(vCode);
+              });
+        }
+
+        void Btnconsultar_Clicked(object sender, EventArgs e)
+        {
+            clsTesteHttp pClasse = new clsTesteHttp();
+            String Status;
+
+            Status = pClasse.TestaHttp();
+            if (Status == "ERRO")
+            {
+                Browser.Source = pClasse.BrowserLocal();
+                return;
+            }
+
+            Browser.Source = "http://203.0.113.10:8082/meldario/frmconsped.aspx?EAN=" + mycode.Text;
+
+        }
+
+        void ToolbarItem_Activated(object sender, EventArgs e)
+        {
+            Browser.Source = "http://203.0.113.10:8082/meldario/menuBase.aspx?TIPOUSER=BASE";
+        }
+
+        void Lista_Activated(object sender, EventArgs e)
+        {
+        }
+    }
+
+    public class ProductItem
+    {
+        public string codigo { get; set; }
+        public string descricao { get; set; }
+        public string qtd { get; set; }
+        public string valor { get; set; }
+        public string custo { get; set; }
+    }
+
+}

@@ -1,0 +1,30 @@
+namespace WelsaNia.Model
+{
+    public class ClsListaNotaEmTransito
+    {
+        /// <summary>
+        /// Null when the payload has no list, so guard before iterating.
+        /// </summary>
+        public ClsNotaEmTransito[] Lista { get; set; }
+    }
+
+    public class ClsNotaEmTransito
+    {
+        public string NumLoja { get; set; }
+        public string Fantasia { get; set; }
+        public string NumNF { get; set; }      
+        /// <summary>
+        /// Value is text, so sums need parsing under the right culture.
+        /// </summary>
+        public string Valor { get; set; }
+    }
+
+    public class ClsProdutoTransito
+    {
+        public string codprod { get; set;  }
+        public string descricao { get; set;  }
+        public string qtd   { get; set;  }
+        public string valor { get; set;  }
+        public string total { get; set;  }
+    }
+}

@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+
+namespace WelsaNia.Recebimento
+{
+    public partial class Menu_base : ContentPage
+    {
+        public Menu_base()
+        {
+            InitializeComponent();
+            // The page is chosen per store through the LOJA query parameter.
+            Browser.Source = "http://203.0.113.10:8082/loja/menu_base.aspx?LOJA=" + App.var011;
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using WelsaNia.Model;
+
+namespace WelsaNia
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class menuGerencial : ContentPage
+    {
+        /// <summary>
+        /// Falls back to the local page when the server probe reports "ERRO"; any exception leaves
+        /// the WebView without a source.
+        /// </summary>
+        public menuGerencial()
+        {
+            InitializeComponent();
+            try
+            {
+                clsTesteHttp oHttp = new clsTesteHttp();
+                if (oHttp.TestaHttp() == "ERRO")
+                {
+                    Browser.Source = oHttp.BrowserLocal();
+                    return;
+                }
+                // The store code from App.var011 is appended without URL encoding.
+                string cPath = "http://203.0.113.10:8082/meldario/menuGerencial.aspx?loja=" + App.var011;
+                Browser.Source = cPath;
+            }
+            catch
+            {
+
+            }
+        }
+    }
+}
