@@ -9,11 +9,11 @@ namespace WelsaNia
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AlterarPreco : ContentPage
     {
-        string vBrowser = "http://203.0.113.50:8082/lojaprecos/vda2/admPreco.aspx?USER=" + WelsaNia.App.USER;
+        string vBrowser = App.ServidorLoja + "/lojaprecos/vda2/admPreco.aspx?USER=" + WelsaNia.App.USER;
         public AlterarPreco()
         {
             InitializeComponent();
-            vBrowser = "http://203.0.113.50:8082/lojaprecos/vda2/admPreco.aspx?EAN=" + CodificaEan(mycode.Text) + "&USER=" + WelsaNia.App.USER;
+            vBrowser = App.ServidorLoja + "/lojaprecos/vda2/admPreco.aspx?EAN=" + CodificaEan(mycode.Text) + "&USER=" + WelsaNia.App.USER;
             Browser.Source = vBrowser;
         }
 
@@ -32,7 +32,7 @@ namespace WelsaNia
                     DisplayAlert("ERRO", "Servidor não localizado", "Cancelar");
                     return;
                 }
-                vBrowser = "http://203.0.113.50:8082/lojaprecos/vda2/admPreco.aspx?EAN=" + CodificaEan(mycode.Text) + "&USER=" + WelsaNia.App.USER;
+                vBrowser = App.ServidorLoja + "/lojaprecos/vda2/admPreco.aspx?EAN=" + CodificaEan(mycode.Text) + "&USER=" + WelsaNia.App.USER;
                 Browser.Source = vBrowser;
             }
             catch
@@ -61,7 +61,7 @@ namespace WelsaNia
 
                     mycode.Text = result.Text;
                     vCode = result.Text;
-                    string vUrl = "http://203.0.113.50:8082/lojaprecos/vda2/admPreco.aspx?EAN=" + CodificaEan(mycode.Text) + "&USER=" + WelsaNia.App.USER;
+                    string vUrl = App.ServidorLoja + "/lojaprecos/vda2/admPreco.aspx?EAN=" + CodificaEan(mycode.Text) + "&USER=" + WelsaNia.App.USER;
                     try
                     {
                         Browser.Source = vUrl;

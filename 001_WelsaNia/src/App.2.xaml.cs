@@ -12,36 +12,9 @@ namespace WelsaNia
         /// </summary>
         public static string Plataforma { set; get; }
         public static string cLocalDBpath { set; get; }
-        public static string USER { set; get; }
         public static int REGDESC { set; get; }
         public static string IDMEN { set; get; }
 
-        public App()
-        {
-            DependencyService.Register<IAppInterface>();
-            InitializeComponent();
-            MainPage = new NavigationPage(new Page1());
-
-            // On Android the database path is the documents folder joined with ".", which names
-            // the same directory; iOS uses the folder as is.
-            if (Device.RuntimePlatform == Device.Android)
-            {
-                App.cLocalDBpath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), ".");
-
-            }
-            // Any other platform leaves both Plataforma and cLocalDBpath null.
-            if (Device.RuntimePlatform == Device.Android)
-            {
-                App.Plataforma = "Android";
-            }
-
-            else if (Device.RuntimePlatform == Device.iOS)
-            {
-                App.Plataforma = "IOS";
-                App.cLocalDBpath = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
-            }
-
-        }
 
 
 

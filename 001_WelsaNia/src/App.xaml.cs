@@ -1,7 +1,6 @@
 using System;
 using Xamarin.Forms;
 using WelsaNia.Model;
-using WelsaNia.Services;
 
 using Xamarin.Forms.Xaml;
 using Plugin.DeviceInfo;
@@ -12,9 +11,14 @@ namespace WelsaNia
     public partial class App : Xamarin.Forms.Application
     {
         public static string SessionCode;
+        // The branch (filial) the pages read: the LOJA of the login reply or of the device record.
+        public static string var011 => SessionCode;
         public static string USER;
         public static string Cargo;
         public static string Serie;
+        // Back office addresses; the environment points them elsewhere (a test or stand-in server).
+        public static string Servidor = Environment.GetEnvironmentVariable("WELSANIA_SERVIDOR") ?? "http://203.0.113.10:8082";
+        public static string ServidorLoja = Environment.GetEnvironmentVariable("WELSANIA_SERVIDOR_LOJA") ?? "http://203.0.113.50:8082";
 
         public App()
         {

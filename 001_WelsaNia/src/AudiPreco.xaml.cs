@@ -46,7 +46,7 @@ namespace WelsaNia
 					vCode = result.Text;
 
 					// The scanned code and the branch go into the query string unencoded.
-					string myweb = "http://203.0.113.10:8082/lojaexemplo/frmAudPreco.aspx?EAN=" + vCode + "&LOJA=" + filial.Text;
+					string myweb = App.Servidor + "/lojaexemplo/frmAudPreco.aspx?EAN=" + vCode + "&LOJA=" + filial.Text;
 				    try { 
 					this.Browser.Source = myweb; } catch { }
 				});
@@ -66,7 +66,7 @@ namespace WelsaNia
 			} else
 			{
 
-					string myweb = "http://203.0.113.10:8082/lojaexemplo/frmAudPreco.aspx?EAN=" + mycode.Text + "&LOJA=" + filial.Text;
+					string myweb = App.Servidor + "/lojaexemplo/frmAudPreco.aspx?EAN=" + mycode.Text + "&LOJA=" + filial.Text;
 					Browser.Source = myweb;
 			}
 			} catch { }
@@ -79,7 +79,7 @@ namespace WelsaNia
 			{
 				Browser.Source = ouramario.BrowserLocal();
 			} else {
-				string myweb = "http://203.0.113.10:8082/lojaexemplo/frmlistaprc.aspx?FILIAL=" + filial.Text;
+				string myweb = App.Servidor + "/lojaexemplo/frmlistaprc.aspx?FILIAL=" + filial.Text;
 				Browser.Source = myweb;
 			}
 		}

@@ -13,7 +13,7 @@ namespace WelsaNia
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class AuditPromocao : ContentPage
 	{
-        string vBrowser = "http://203.0.113.10:8082/app/vda2/AuditPromocao.aspx";
+        string vBrowser = App.Servidor + "/app/vda2/AuditPromocao.aspx";
 
 
         public AuditPromocao ()
@@ -21,7 +21,7 @@ namespace WelsaNia
 			InitializeComponent ();
 		}
 
-        void Btnconsultar_Clicked()
+        void Btnconsultar_Clicked(object sender, EventArgs e)
         {
             clsTesteHttp _TesteHttp = new clsTesteHttp();
             try
@@ -35,7 +35,7 @@ namespace WelsaNia
                 }
                 // Both values are escaped so spaces, "&" or "=" in the barcode or user cannot
                 // split the query; null becomes an empty parameter.
-                vBrowser = "http://203.0.113.10:8082/app/vda2/AuditPromocao.aspx?" + "EAN=" + Uri.EscapeDataString(mycode.Text ?? "") + "&USER=" + Uri.EscapeDataString(App.USER ?? "");
+                vBrowser = App.Servidor + "/app/vda2/AuditPromocao.aspx?" + "EAN=" + Uri.EscapeDataString(mycode.Text ?? "") + "&USER=" + Uri.EscapeDataString(App.USER ?? "");
                 Browser.Source = vBrowser;
             }
             catch
@@ -75,7 +75,7 @@ namespace WelsaNia
                     vCode = result.Text;
                     //buscar os dados do código
 
-                    string vLink = "http://203.0.113.10:8082/app/vda2/AuditPromocao.aspx?" + "EAN=" + Uri.EscapeDataString(mycode.Text ?? "") + "&USER=" + Uri.EscapeDataString(App.USER ?? "");
+                    string vLink = App.Servidor + "/app/vda2/AuditPromocao.aspx?" + "EAN=" + Uri.EscapeDataString(mycode.Text ?? "") + "&USER=" + Uri.EscapeDataString(App.USER ?? "");
                     try
                     {
                         Browser.Source = vLink;

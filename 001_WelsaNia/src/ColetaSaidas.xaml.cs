@@ -30,7 +30,7 @@ namespace WelsaNia
             }
 
 
-            string html = ("http://203.0.113.10:8082/loja/transfer/transflojas2.aspx?Filial=" + this.filial.Text + "&USER=" + App.USER);
+            string html = (App.Servidor + "/loja/transfer/transflojas2.aspx?Filial=" + this.filial.Text + "&USER=" + App.USER);
             try
             {
                 Browser.Source = html;
@@ -90,7 +90,7 @@ namespace WelsaNia
                 }
             }
 
-            string html = ("http://203.0.113.10:8082/loja/transfer/transfercoleta2.aspx?EAN=" + Uri.EscapeDataString(vCode ?? "") + "&FilialS=" + filial.Text + "&Filial=" + filial.Text + "&FilialE=" + filialE.Text + "&USER=" + App.USER);
+            string html = (App.Servidor + "/loja/transfer/transfercoleta2.aspx?EAN=" + Uri.EscapeDataString(vCode ?? "") + "&FilialS=" + filial.Text + "&Filial=" + filial.Text + "&FilialE=" + filialE.Text + "&USER=" + App.USER);
             try
             {
 
@@ -131,7 +131,7 @@ namespace WelsaNia
                     mycode.Text = result.Text; // só pra visualizar o codigo de barras....
                     vCode = result.Text;
                     mycode.Text = "";
-                    string html = ("http://203.0.113.10:8082/loja/transfer/transfercoleta2.aspx?EAN=" + Uri.EscapeDataString(vCode ?? "") + "&FilialS=" + filial.Text + "&Filial=" + filial.Text + "&FilialE=" + filialE.Text + "&USER=" + App.USER);
+                    string html = (App.Servidor + "/loja/transfer/transfercoleta2.aspx?EAN=" + Uri.EscapeDataString(vCode ?? "") + "&FilialS=" + filial.Text + "&Filial=" + filial.Text + "&FilialE=" + filialE.Text + "&USER=" + App.USER);
                     try
                     {
                         Browser.Source = html;
@@ -164,7 +164,7 @@ namespace WelsaNia
             }
 
 
-            string html = ("http://203.0.113.10:8082/loja/transfer/transflojas2.aspx?Filial=" + this.filial.Text + "&USER=" + App.USER);
+            string html = (App.Servidor + "/loja/transfer/transflojas2.aspx?Filial=" + this.filial.Text + "&USER=" + App.USER);
             try
             {
                 Browser.Source = html;
@@ -223,7 +223,7 @@ namespace WelsaNia
 
         private void Voltar_Clicked(object sender, EventArgs e)
         {
-            string html = ("http://203.0.113.10:8082/loja/transfer/transflojas2.aspx?Filial=" + this.filial.Text + "&USER=" + App.USER);
+            string html = (App.Servidor + "/loja/transfer/transflojas2.aspx?Filial=" + this.filial.Text + "&USER=" + App.USER);
             this.Browser.Source = html;
             mycode.IsVisible = false;
             scan.IsVisible = false;

@@ -40,7 +40,7 @@ namespace WelsaNia
                   vCode = result.Text;
                   try
                   {
-                      Browser.Source = "http://203.0.113.10:8082/meldario/frmconsped.aspx?EAN=" + vCode;
+                      Browser.Source = App.Servidor + "/meldario/frmconsped.aspx?EAN=" + vCode;
                   }
                   catch
                   {
@@ -61,13 +61,13 @@ namespace WelsaNia
                 return;
             }
 
-            Browser.Source = "http://203.0.113.10:8082/meldario/frmconsped.aspx?EAN=" + mycode.Text;
+            Browser.Source = App.Servidor + "/meldario/frmconsped.aspx?EAN=" + mycode.Text;
 
         }
 
         void ToolbarItem_Activated(object sender, EventArgs e)
         {
-            Browser.Source = "http://203.0.113.10:8082/meldario/menuBase.aspx?TIPOUSER=BASE";
+            Browser.Source = App.Servidor + "/meldario/menuBase.aspx?TIPOUSER=BASE";
         }
 
         void Lista_Activated(object sender, EventArgs e)

@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.Threading.Tasks;
-using WelsaNia.Persistencia;
 using Plugin.DeviceInfo;
 using Xamarin.Forms;
 

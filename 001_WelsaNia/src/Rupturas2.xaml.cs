@@ -20,7 +20,7 @@ namespace WelsaNia
                 Browser.Source = oHttp.BrowserLocal();
                 return;
             }
-            string cPath = "http://203.0.113.10:8082/meldario/vda2/ruptura.aspx";
+            string cPath = App.Servidor + "/meldario/vda2/ruptura.aspx";
             Browser.Source = cPath;
         }
     }

@@ -21,7 +21,7 @@ namespace WelsaNia
             }
             else
             {
-                Browser.Source = "http://203.0.113.50:8082/lojaweb/vda2/nvda1.aspx?user=" + App.USER;
+                Browser.Source = App.ServidorLoja + "/lojaweb/vda2/nvda1.aspx?user=" + App.USER;
             }
         }
 
@@ -44,21 +44,21 @@ namespace WelsaNia
 
         void BtnVda_Clicked(object sender, EventArgs e)
         {
-            Browser.Source = "http://203.0.113.50:8082/lojaweb/vda2/nvda1.aspx?user=" + App.USER;
+            Browser.Source = App.ServidorLoja + "/lojaweb/vda2/nvda1.aspx?user=" + App.USER;
         }
 
         void BtnVdaMobil2_Clicked(object sender, EventArgs e)
         {
-            Browser.Source = "http://203.0.113.50:8082/lojaweb/vda2/nvda2.aspx?user=" + App.USER;
+            Browser.Source = App.ServidorLoja + "/lojaweb/vda2/nvda2.aspx?user=" + App.USER;
         }
         void BtnFinalizadora_Clicked(object sender, EventArgs e)
         {
-            Browser.Source = "http://203.0.113.50:8082/lojaweb/frmFinalizadoras.aspx";
+            Browser.Source = App.ServidorLoja + "/lojaweb/frmFinalizadoras.aspx";
         }
 
         void BtnConfere_Clicked(object sender, EventArgs e)
         {
-            Browser.Source = "http://203.0.113.50:8082/lojaweb/vda2/vdaCompLoja.aspx";
+            Browser.Source = App.ServidorLoja + "/lojaweb/vda2/vdaCompLoja.aspx";
         }
 
     }

@@ -20,7 +20,7 @@ namespace WelsaNia
             }
             else
             {
-                var url = "http://203.0.113.10:8082/fontenova/frmlstuser.aspx";
+                var url = App.Servidor + "/fontenova/frmlstuser.aspx";
                 Browser.Source = url;
             }
                 

@@ -23,7 +23,7 @@ namespace WelsaNia
                     return;
                 }
                 // The store code from App.var011 is appended without URL encoding.
-                string cPath = "http://203.0.113.10:8082/meldario/menuGerencial.aspx?loja=" + App.var011;
+                string cPath = App.Servidor + "/meldario/menuGerencial.aspx?loja=" + App.var011;
                 Browser.Source = cPath;
             }
             catch

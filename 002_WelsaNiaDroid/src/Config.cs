@@ -106,7 +106,7 @@ namespace WelsaNia.Droid
             List<ClsNotaEmTransito> lstModelNotaEmTransito = new List<ClsNotaEmTransito>();
             HttpClient client = new HttpClient();
             ClsListaNotaEmTransito clsProdutos = new ClsListaNotaEmTransito();
-            client.BaseAddress = new Uri(string.Format("http://203.0.113.10:8082/", string.Empty));
+            client.BaseAddress = new Uri(string.Format(App.Servidor + "/", string.Empty));
             var responseBody = await client.GetStringAsync("meldario/dadosapp/api/App/GetNFTransito?LojaOrigemT=" + loja);
             string content = responseBody;
             string outPut = JsonConvert.DeserializeObject(content).ToString();
@@ -118,7 +118,7 @@ namespace WelsaNia.Droid
             List<ClsProdutoTransito> lstModelNotaEmTransito = new List<ClsProdutoTransito>();
             HttpClient client = new HttpClient();
             ClsListaNotaEmTransito clsProdutos = new ClsListaNotaEmTransito();
-            client.BaseAddress = new Uri(string.Format("http://203.0.113.10:8082/", string.Empty));
+            client.BaseAddress = new Uri(string.Format(App.Servidor + "/", string.Empty));
             var responseBody = await client.GetStringAsync("meldario/dadosapp/api/App/GetPRODTransito?LojaDestinoPrd=" + loja);
             string content = responseBody;
             string outPut = JsonConvert.DeserializeObject(content).ToString();
@@ -174,7 +174,7 @@ namespace WelsaNia.Droid
         {
             List<ExpRecebimento> vRec = new List<ExpRecebimento>();
             HttpClient client = new HttpClient();
-            string link = "http://203.0.113.10:8082/dadosapi/api/seven/GetListarNF?Data=" + Data + "&Loja=" + Loja.PadLeft(3).Replace(" ", "0");
+            string link = App.Servidor + "/dadosapi/api/seven/GetListarNF?Data=" + Data + "&Loja=" + Loja.PadLeft(3).Replace(" ", "0");
             var responseBody = await client.GetStringAsync(link);
             string content = responseBody;
 
@@ -193,7 +193,7 @@ namespace WelsaNia.Droid
             List<ExpRecebimento> vRec = new List<ExpRecebimento>();
             HttpClient client = new HttpClient();
             client.Timeout = TimeSpan.FromSeconds(10);
-            string link = "http://203.0.113.10:8082/dadosapi/api/seven/GetListarProdutoPorNota?CodigoNotaEntrada=" + CodigoEntrada + "&Loja=" + Loja.PadLeft(3).Replace(" ", "0");
+            string link = App.Servidor + "/dadosapi/api/seven/GetListarProdutoPorNota?CodigoNotaEntrada=" + CodigoEntrada + "&Loja=" + Loja.PadLeft(3).Replace(" ", "0");
             try { var responseBody = await client.GetStringAsync(link);
                 string content = responseBody;
             }
@@ -206,7 +206,7 @@ namespace WelsaNia.Droid
             List<ExpRecebimento> vRec = new List<ExpRecebimento>();
             HttpClient client = new HttpClient();
             List<ExpRecebimento> ProdutoRetorno = new List<ExpRecebimento>();
-            client.BaseAddress = new Uri(string.Format("http://203.0.113.10:8082/", string.Empty));
+            client.BaseAddress = new Uri(string.Format(App.Servidor + "/", string.Empty));
             HttpResponseMessage response = await client.GetAsync("dadosapi/api/seven/GetListarProdutoPorNota?CodigoNotaEntrada="+CodigoEntrada+"&Loja=" + Loja.PadLeft(3).Replace(" ", "0") + "&Uuser" + App.USER);
             return vRec;
         }
@@ -215,7 +215,7 @@ namespace WelsaNia.Droid
         {
             HttpClient client = new HttpClient();
             client.Timeout = TimeSpan.FromSeconds(10);
-            string link = "http://203.0.113.10:8082/meldario/dados/api/seven/GetInventarios?Filial=" + Loja;
+            string link = App.Servidor + "/meldario/dados/api/seven/GetInventarios?Filial=" + Loja;
             var responseBody = await client.GetStringAsync(link);
             string content = responseBody;
 
@@ -228,7 +228,7 @@ namespace WelsaNia.Droid
         {
             var client = new HttpClient();
             client.Timeout = TimeSpan.FromSeconds(10);
-            var link = "http://203.0.113.10:8082/meldario/dados/api/seven/GetIncluirInventarioExterno?InvIDExt="+ CodInventario + "&Filial="+Loja;
+            var link = App.Servidor + "/meldario/dados/api/seven/GetIncluirInventarioExterno?InvIDExt="+ CodInventario + "&Filial="+Loja;
             var responseBody = await client.GetStringAsync(link);
             var content = responseBody;
             return content;

@@ -17,7 +17,7 @@ namespace WelsaNia.Inventario
 
             InitializeComponent();
             // Filial is appended unencoded, so it must already be a valid query-string value.
-            Browser.Source = "http://203.0.113.10:8082/exemplo/inventario/importarInvExterno.aspx?LOJA=" + Filial;
+            Browser.Source = App.Servidor + "/exemplo/inventario/importarInvExterno.aspx?LOJA=" + Filial;
            
 
         }

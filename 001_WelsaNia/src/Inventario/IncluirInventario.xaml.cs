@@ -1,5 +1,4 @@
 using System;
-using WelsaNia.Controller;
 using System.Xml.Serialization;
 using WelsaNia.Model;
 using Xamarin.Forms;
@@ -7,8 +6,6 @@ using Xamarin.Forms.Xaml;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using ZXing.Net.Mobile.Forms;
-using CorPedidoColetor;
-using Modelo;
 
 namespace WelsaNia.Inventario
 {
@@ -75,7 +72,7 @@ namespace WelsaNia.Inventario
                     // Built inside the scan callback so it reads the picker and inventory number
                     // at scan time, not when the scanner opened. The scanned text goes into the
                     // query unescaped.
-                    string lhttp = "http://203.0.113.10:8082/estoque/inventario/contagem.aspx?InvID=" + NumInventario.Text + "&EAN=" + vCode + "&Loja=" + filial.Text + "&AREA=" + PkArea.SelectedItem;
+                    string lhttp = App.Servidor + "/estoque/inventario/contagem.aspx?InvID=" + NumInventario.Text + "&EAN=" + vCode + "&Loja=" + filial.Text + "&AREA=" + PkArea.SelectedItem;
                     try
                     {
                         Browser.Source = lhttp;
@@ -105,7 +102,7 @@ namespace WelsaNia.Inventario
                     PkArea.Focus();
                     return;
                 }
-                string lhttp = "http://203.0.113.10:8082/estoque/inventario/contagem.aspx?InvID=" + NumInventario.Text + "&EAN=" + mycode.Text + "&Loja=" + filial.Text + "&AREA=" + PkArea.SelectedItem;
+                string lhttp = App.Servidor + "/estoque/inventario/contagem.aspx?InvID=" + NumInventario.Text + "&EAN=" + mycode.Text + "&Loja=" + filial.Text + "&AREA=" + PkArea.SelectedItem;
                 Browser.Source = lhttp;
                 return;
             }
@@ -128,7 +125,7 @@ namespace WelsaNia.Inventario
                 PkArea.Focus();
                 return;
             }
-            string lhttp = "http://203.0.113.10:8082/estoque/inventario/listagem.aspx?InvID=" + NumInventario.Text + "&EAN=" + mycode.Text + "&Loja=" + filial.Text + "&AREA=" + PkArea.SelectedItem;
+            string lhttp = App.Servidor + "/estoque/inventario/listagem.aspx?InvID=" + NumInventario.Text + "&EAN=" + mycode.Text + "&Loja=" + filial.Text + "&AREA=" + PkArea.SelectedItem;
             Browser.Source = lhttp;
             return;
         }
@@ -137,7 +134,7 @@ namespace WelsaNia.Inventario
         {
             // Leaving the area picker clears the browser so an old page is not read as belonging
             // to the new area.
-            Browser.Source = "http://203.0.113.10:8082/estoque/blank.aspx";
+            Browser.Source = App.Servidor + "/estoque/blank.aspx";
         }
         void Importar_Clicked(object sender, System.EventArgs e)
         {

@@ -18,13 +18,4 @@ namespace WelsaNia.Model
         /// </summary>
         public string Valor { get; set; }
     }
-
-    public class ClsProdutoTransito
-    {
-        public string codprod { get; set;  }
-        public string descricao { get; set;  }
-        public string qtd   { get; set;  }
-        public string valor { get; set;  }
-        public string total { get; set;  }
-    }
 }

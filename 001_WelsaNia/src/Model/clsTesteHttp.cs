@@ -35,7 +35,7 @@ namespace WelsaNia.Model
                 {
                     // The probe counts as reachable only if the page contains the exact marker
                     // "<div>OK</div>"; any other body yields "ERRO".
-                    if (client.DownloadString("http://203.0.113.10:8082/exemplo/testehttp.html").IndexOf("<div>OK</div>") > -1)
+                    if (client.DownloadString(App.Servidor + "/exemplo/testehttp.html").IndexOf("<div>OK</div>") > -1)
                     {
                         return "OK";
                     }

@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Plugin.DeviceInfo;
-using WelsaNia.Classes;
 using WelsaNia.Model;
 using ZXing.Net.Mobile.Forms;
 using Newtonsoft.Json;

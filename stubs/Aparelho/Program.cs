@@ -1,0 +1,109 @@
+// The phone's part: starts the activity marked MainLauncher = true (OnCreate with no saved state),
+// as Android does, then takes the user's touches from standard input, one a line:
+//   nome=texto   types texto into the field named nome (x:Name) of the page shown
+//   texto        taps the button, toolbar item or list row that shows texto
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+using Xamarin.Forms.Platform.Android;
+
+static class Aparelho
+{
+    static void Main()
+    {
+        var atividade = typeof(WelsaNia.Droid.MainActivity).Assembly.GetTypes()
+            .First(t => t.GetCustomAttribute<Android.App.ActivityAttribute>()?.MainLauncher == true);
+        atividade.GetMethod("OnCreate", BindingFlags.Instance | BindingFlags.NonPublic)
+            .Invoke(Activator.CreateInstance(atividade), new object[] { null });
+
+        string linha;
+        while ((linha = Console.ReadLine()) != null)
+        {
+            if (linha.Trim().Length == 0)
+                continue;
+            Console.WriteLine("> " + linha);
+            var igual = linha.IndexOf('=');
+            if (igual > 0)
+                Digitar(linha.Substring(0, igual).Trim(), linha.Substring(igual + 1));
+            else
+                Tocar(linha.Trim());
+            Thread.Sleep(1000);
+            Tela.Mostrar();
+        }
+    }
+
+    // The pages on the screen: the top page, and inside it the menu and the page in front.
+    static IEnumerable<Page> Paginas(Page pagina)
+    {
+        if (pagina == null)
+            yield break;
+        yield return pagina;
+        var dentro = pagina is MasterDetailPage mestre ? new[] { mestre.Master, mestre.Detail }
+            : pagina is NavigationPage navegacao ? new[] { navegacao.CurrentPage } : new Page[0];
+        foreach (var p in dentro.SelectMany(Paginas))
+            yield return p;
+    }
+
+    static IEnumerable<Element> Elementos(Element elemento) =>
+        new[] { elemento }.Concat(((IElementController)elemento).LogicalChildren.SelectMany(Elementos));
+
+    static void Digitar(string nome, string texto)
+    {
+        var campo = Paginas(Tela.Atual).Select(p => p.FindByName(nome)).FirstOrDefault(c => c != null);
+        switch (campo)
+        {
+            case Entry entry:
+                entry.Text = texto;
+                Tela.Desfocar(entry);
+                break;
+            case Editor editor:
+                editor.Text = texto;
+                break;
+            case Picker picker:
+                picker.SelectedIndex = picker.Items.IndexOf(texto);
+                break;
+            case DatePicker data:
+                data.Date = DateTime.Parse(texto);
+                break;
+            default:
+                Console.WriteLine("Campo não encontrado: " + nome);
+                break;
+        }
+    }
+
+    static void Tocar(string texto)
+    {
+        foreach (var pagina in Paginas(Tela.Atual).Reverse())
+        {
+            var item = pagina.ToolbarItems.FirstOrDefault(t => t.Text == texto);
+            if (item != null)
+            {
+                ((IMenuItemController)item).Activate();
+                return;
+            }
+            foreach (var elemento in Elementos(pagina))
+            {
+                if (elemento is Button botao && botao.Text == texto && botao.IsVisible)
+                {
+                    ((IButtonController)botao).SendClicked();
+                    return;
+                }
+                if (elemento is ListView lista && lista.ItemsSource != null)
+                {
+                    var itens = lista.ItemsSource.Cast<object>().ToList();
+                    var indice = itens.FindIndex(i => i.GetType().GetProperties().Any(p => Equals(p.GetValue(i) as string, texto)));
+                    if (indice >= 0)
+                    {
+                        lista.NotifyRowTapped(indice, null);
+                        return;
+                    }
+                }
+            }
+        }
+        Console.WriteLine("Nada a tocar: " + texto);
+    }
+}
