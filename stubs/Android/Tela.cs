@@ -29,9 +29,9 @@ namespace Xamarin.Forms.Platform.Android
         // The platform's report that the user left the field, which raises its Unfocused event.
         public static void Desfocar(VisualElement elemento)
         {
-            var controlador = (IVisualElementController)elemento;
-            controlador.SetValueFromRenderer(VisualElement.IsFocusedProperty, true);
-            controlador.SetValueFromRenderer(VisualElement.IsFocusedProperty, false);
+            var controlador = (IElementController)elemento;
+            controlador.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
+            controlador.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
         }
 
         static void Mostrar(Page pagina)

@@ -2,6 +2,7 @@
 // as Android does, then takes the user's touches from standard input, one a line:
 //   nome=texto   types texto into the field named nome (x:Name) of the page shown
 //   texto        taps the button, toolbar item or list row that shows texto
+//   voltar       the back button
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -27,7 +28,9 @@ static class Aparelho
                 continue;
             Console.WriteLine("> " + linha);
             var igual = linha.IndexOf('=');
-            if (igual > 0)
+            if (linha.Trim() == "voltar")
+                Voltar();
+            else if (igual > 0)
                 Digitar(linha.Substring(0, igual).Trim(), linha.Substring(igual + 1));
             else
                 Tocar(linha.Trim());
@@ -49,7 +52,16 @@ static class Aparelho
     }
 
     static IEnumerable<Element> Elementos(Element elemento) =>
-        new[] { elemento }.Concat(((IElementController)elemento).LogicalChildren.SelectMany(Elementos));
+        new[] { elemento }.Concat(((IElementController)elemento).LogicalChildren.Where(e => !(e is Page)).SelectMany(Elementos));
+
+    static void Voltar()
+    {
+        var pagina = Tela.Atual;
+        if (pagina.Navigation.ModalStack.Count > 0)
+            pagina.Navigation.PopModalAsync();
+        else if (Paginas(pagina).OfType<NavigationPage>().LastOrDefault() is NavigationPage navegacao && navegacao.StackDepth > 1)
+            navegacao.PopAsync();
+    }
 
     static void Digitar(string nome, string texto)
     {
