@@ -39,7 +39,7 @@ public class Programa
 
         app.MapGet("/exemplo/testehttp.html", () => Results.Content("<html><body><div>OK</div></body></html>", "text/html"));
 
-        app.MapFallback(async contexto =>
+        app.MapFallback("{*pagina}", async contexto =>
         {
             if (!HttpMethods.IsGet(contexto.Request.Method) || !contexto.Request.Path.Value.EndsWith(".aspx", StringComparison.OrdinalIgnoreCase))
             {
