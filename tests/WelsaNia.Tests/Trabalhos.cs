@@ -267,7 +267,7 @@ public class Trabalhos
     {
         var notas = Recebimento();
         Tocar(notas, "btOk");
-        Assert.Equal(new[] { "34501", "34502", "8812" }, ((System.Collections.IEnumerable)notas.FindByName<ListView>("MyListView").ItemsSource).Cast<ExpRecebimento>().Select(n => n.Nota));
+        Assert.Equal(new[] { "34501", "34502", "8812" }, notas.FindByName<ListView>("MyListView").ItemsSource.Cast<ExpRecebimento>().Select(n => n.Nota));
 
         var produtos = ProdutosDaNota(0);
         Assert.Equal("Nota Fiscal:34501", produtos.FindByName<Label>("lbNota").Text);
@@ -296,7 +296,7 @@ public class Trabalhos
         Assert.Contains("Atualização: Produto 1002 atualizado!", Alertas);
         var item = Dados.Notas.Single(n => n.CodigoNotaEntrada == "5001").Itens[1];
         Assert.Equal(("4", validade), (item.Qtd1, item.DataValidade));
-        Assert.Equal("4", ((System.Collections.IEnumerable)produtos.FindByName<ListView>("MyListView").ItemsSource).Cast<ExpRecebimento>().ElementAt(1).Qtd1);
+        Assert.Equal("4", produtos.FindByName<ListView>("MyListView").ItemsSource.Cast<ExpRecebimento>().ElementAt(1).Qtd1);
     }
 
     [Fact]
@@ -310,7 +310,7 @@ public class Trabalhos
         fornecedores.NotifyRowTapped(0, null);
         Esperar(() => Atual == notas);
         Tocar(notas, "btOk");
-        Assert.Equal(new[] { "8812", "34501/34502" }, ((System.Collections.IEnumerable)notas.FindByName<ListView>("MyListView").ItemsSource).Cast<ExpRecebimento>().Select(n => n.Nota));
+        Assert.Equal(new[] { "8812", "34501/34502" }, notas.FindByName<ListView>("MyListView").ItemsSource.Cast<ExpRecebimento>().Select(n => n.Nota));
         Assert.Equal(3, Dados.Notas.Single(n => n.Nota == "34501/34502").Itens.Count);
     }
 
