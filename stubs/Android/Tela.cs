@@ -1,7 +1,7 @@
 // Stand-in for the phone's screen: prints the page that is shown (its title, labels, entries,
 // buttons, lists and web views), and tells Xamarin.Forms when an entry loses focus.
 using System;
-using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms.Internals;
 
@@ -34,24 +34,27 @@ namespace Xamarin.Forms.Platform.Android
             controlador.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
         }
 
+        // The pages on the screen: the top page, and inside it the menu and the page in front.
+        public static IEnumerable<Page> Paginas(Page pagina)
+        {
+            if (pagina == null)
+                yield break;
+            yield return pagina;
+            var dentro = pagina is MasterDetailPage mestre ? new[] { mestre.Master, mestre.Detail }
+                : pagina is NavigationPage navegacao ? new[] { navegacao.CurrentPage } : new Page[0];
+            foreach (var p in dentro.SelectMany(Paginas))
+                yield return p;
+        }
+
         static void Mostrar(Page pagina)
         {
-            switch (pagina)
+            foreach (var p in Paginas(pagina).Where(p => !(p is MasterDetailPage || p is NavigationPage)))
             {
-                case null:
-                    return;
-                case MasterDetailPage mestre:
-                    Mostrar(mestre.Master);
-                    Mostrar(mestre.Detail);
-                    return;
-                case NavigationPage navegacao:
-                    Mostrar(navegacao.CurrentPage);
-                    return;
+                Console.WriteLine("== " + p.Title + " ==");
+                foreach (var item in p.ToolbarItems)
+                    Console.WriteLine("[" + item.Text + "]");
+                Escrever(p);
             }
-            Console.WriteLine("== " + pagina.Title + " ==");
-            foreach (var item in pagina.ToolbarItems)
-                Console.WriteLine("[" + item.Text + "]");
-            Escrever(pagina);
         }
 
         static void Escrever(Element elemento)

@@ -39,18 +39,6 @@ static class Aparelho
         }
     }
 
-    // The pages on the screen: the top page, and inside it the menu and the page in front.
-    static IEnumerable<Page> Paginas(Page pagina)
-    {
-        if (pagina == null)
-            yield break;
-        yield return pagina;
-        var dentro = pagina is MasterDetailPage mestre ? new[] { mestre.Master, mestre.Detail }
-            : pagina is NavigationPage navegacao ? new[] { navegacao.CurrentPage } : new Page[0];
-        foreach (var p in dentro.SelectMany(Paginas))
-            yield return p;
-    }
-
     static IEnumerable<Element> Elementos(Element elemento) =>
         new[] { elemento }.Concat(((IElementController)elemento).LogicalChildren.Where(e => !(e is Page)).SelectMany(Elementos));
 
@@ -59,13 +47,13 @@ static class Aparelho
         var pagina = Tela.Atual;
         if (pagina.Navigation.ModalStack.Count > 0)
             pagina.Navigation.PopModalAsync();
-        else if (Paginas(pagina).OfType<NavigationPage>().LastOrDefault() is NavigationPage navegacao && navegacao.StackDepth > 1)
+        else if (Tela.Paginas(pagina).OfType<NavigationPage>().LastOrDefault() is NavigationPage navegacao && navegacao.StackDepth > 1)
             navegacao.PopAsync();
     }
 
     static void Digitar(string nome, string texto)
     {
-        var campo = Paginas(Tela.Atual).Select(p => p.FindByName(nome)).FirstOrDefault(c => c != null);
+        var campo = Tela.Paginas(Tela.Atual).Select(p => p.FindByName(nome)).FirstOrDefault(c => c != null);
         switch (campo)
         {
             case Entry entry:
@@ -89,7 +77,7 @@ static class Aparelho
 
     static void Tocar(string texto)
     {
-        foreach (var pagina in Paginas(Tela.Atual).Reverse())
+        foreach (var pagina in Tela.Paginas(Tela.Atual).Reverse())
         {
             var item = pagina.ToolbarItems.FirstOrDefault(t => t.Text == texto);
             if (item != null)
