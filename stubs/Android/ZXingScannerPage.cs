@@ -1,7 +1,8 @@
 // Stand-in for the camera scanner of ZXing.Net.Mobile.Forms, which is not served here: in place of
-// the camera, the page holds an entry where the code is typed and a button that reads it.
+// the camera, the page holds an entry named codigo where the code is typed and a button that reads it.
 using System;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using ZXing.Mobile;
 
 namespace ZXing.Net.Mobile.Forms
@@ -18,7 +19,15 @@ namespace ZXing.Net.Mobile.Forms
         public ZXingScannerPage(MobileBarcodeScanningOptions options = null, View customOverlay = null)
         {
             Title = "Scanner";
-            Ler.Clicked += (s, e) => OnScanResult?.Invoke(new ZXing.Result(Codigo.Text, null, null, BarcodeFormat.EAN_13));
+            INameScope nomes = new NameScope();
+            nomes.RegisterName("codigo", Codigo);
+            NameScope.SetNameScope(this, nomes);
+            // A camera that reads nothing raises no result.
+            Ler.Clicked += (s, e) =>
+            {
+                if (!string.IsNullOrEmpty(Codigo.Text))
+                    OnScanResult?.Invoke(new ZXing.Result(Codigo.Text, null, null, BarcodeFormat.EAN_13));
+            };
             Content = new StackLayout { Children = { Codigo, Ler } };
         }
     }

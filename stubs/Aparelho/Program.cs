@@ -3,6 +3,7 @@
 //   nome=texto   types texto into the field named nome (x:Name) of the page shown
 //   texto        taps the button, toolbar item or list row that shows texto
 //   voltar       the back button
+// Once a row is tapped, its own fields and buttons are reached too, after the page's own.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,6 +15,8 @@ using Xamarin.Forms.Platform.Android;
 
 static class Aparelho
 {
+    static Cell linha;
+
     static void Main()
     {
         var atividade = typeof(WelsaNia.Droid.MainActivity).Assembly.GetTypes()
@@ -42,6 +45,10 @@ static class Aparelho
     static IEnumerable<Element> Elementos(Element elemento) =>
         new[] { elemento }.Concat(((IElementController)elemento).LogicalChildren.Where(e => !(e is Page)).SelectMany(Elementos));
 
+    // The row last tapped, while its list is still on the screen.
+    static IEnumerable<Cell> LinhaTocada() =>
+        linha != null && Tela.Paginas(Tela.Atual).SelectMany(Elementos).Contains(linha.Parent) ? new[] { linha } : new Cell[0];
+
     static void Voltar()
     {
         var pagina = Tela.Atual;
@@ -53,7 +60,7 @@ static class Aparelho
 
     static void Digitar(string nome, string texto)
     {
-        var campo = Tela.Paginas(Tela.Atual).Select(p => p.FindByName(nome)).FirstOrDefault(c => c != null);
+        var campo = Tela.Paginas(Tela.Atual).Concat<Element>(LinhaTocada()).Select(p => p.FindByName(nome)).FirstOrDefault(c => c != null);
         switch (campo)
         {
             case Entry entry:
@@ -77,15 +84,15 @@ static class Aparelho
 
     static void Tocar(string texto)
     {
-        foreach (var pagina in Tela.Paginas(Tela.Atual).Reverse())
+        foreach (var alvo in Tela.Paginas(Tela.Atual).Reverse().Concat<Element>(LinhaTocada()))
         {
-            var item = pagina.ToolbarItems.FirstOrDefault(t => t.Text == texto);
+            var item = (alvo as Page)?.ToolbarItems.FirstOrDefault(t => t.Text == texto);
             if (item != null)
             {
                 ((IMenuItemController)item).Activate();
                 return;
             }
-            foreach (var elemento in Elementos(pagina))
+            foreach (var elemento in Elementos(alvo))
             {
                 if (elemento is Button botao && botao.Text == texto && botao.IsVisible)
                 {
@@ -98,7 +105,8 @@ static class Aparelho
                     var indice = itens.FindIndex(i => i.GetType().GetProperties().Any(p => Equals(p.GetValue(i) as string, texto)));
                     if (indice >= 0)
                     {
-                        lista.NotifyRowTapped(indice, null);
+                        linha = ((ITemplatedItemsView<Cell>)lista).TemplatedItems[indice];
+                        lista.NotifyRowTapped(indice, linha);
                         return;
                     }
                 }
