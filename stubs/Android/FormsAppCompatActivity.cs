@@ -26,11 +26,6 @@ namespace Xamarin.Forms.Platform.Android
             Habilitar(application.MainPage);
             application.DescendantAdded += (s, e) => Habilitar(e.Element);
             application.ModalPushing += (s, e) => Habilitar(e.Modal);
-            application.PropertyChanged += (s, e) =>
-            {
-                if (e.PropertyName == nameof(Application.MainPage))
-                    Tela.Mostrar();
-            };
 
             MessagingCenter.Unsubscribe<Page, AlertArguments>(Assinante, Page.AlertSignalName);
             MessagingCenter.Subscribe<Page, AlertArguments>(Assinante, Page.AlertSignalName, (pagina, alerta) =>
