@@ -55,7 +55,7 @@ namespace WelsaNia
         }
         public void DeletaCadastroAll()
         {
-            conexaoSQLite.DropTable<CadastroProduto>();
+            conexaoSQLite.DeleteAll<CadastroProduto>();
         }
         public CadastroProduto GetCadastro(string Ean)
         {

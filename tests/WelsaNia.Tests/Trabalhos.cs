@@ -60,12 +60,23 @@ public class Trabalhos
     [Fact]
     public void ImportarCadastro_EnchePaginaLocal()
     {
-        Trocas();
+        var trocas = Trocas();
+        var produtos = Dados.Produtos.Select(p => p.Ean).ToList();
         using (var dados = new AcessoDB())
         {
-            Assert.Equal(Dados.Produtos.Select(p => p.Ean), dados.GetCadastro().Select(c => c.EAN));
+            Assert.Equal(produtos, dados.GetCadastro().Select(c => c.EAN));
             Assert.Equal("1002", dados.GetCadastro("7891000200209").COD);
         }
+
+        // The server's catalogue query fails: the phone keeps its products and the button works again.
+        Dados.Produtos = null;
+        Barra(trocas, "Importar");
+        Esperar(() => Atual is ImportarProdutos);
+        Tocar(Atual, "btnImport");
+        Esperar(() => Atual.FindByName<Button>("btnImport").IsEnabled);
+        Assert.Equal("Falha na importação!", Atual.FindByName<Label>("txtImportar").Text);
+        using (var dados = new AcessoDB())
+            Assert.Equal(produtos, dados.GetCadastro().Select(c => c.EAN));
     }
 
     [Fact]
