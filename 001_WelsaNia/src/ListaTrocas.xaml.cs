@@ -109,18 +109,23 @@ namespace WelsaNia
 					{
 
                         // The code is sent with a leading "0" and the description with a trailing
-                        // space, so a code of 123 goes out as "0123".
-                        Gravar1.Gravar(vLoop[i].EAN, vLoop[i].Descricao + " ", "0" + vLoop[i].COD, vLoop[i].QTD.ToString(),
-                                              vLoop[i].Filial, vLoop[i].Id);
+                        // space, so a code of 123 goes out as "0123". A failed send stops the
+                        // export before anything is deleted.
+                        if (await Gravar1.Gravar(vLoop[i].EAN, vLoop[i].Descricao + " ", "0" + vLoop[i].COD, vLoop[i].QTD.ToString(),
+                                              vLoop[i].Filial, vLoop[i].Id) != "OK")
+                        {
+                            await DisplayAlert("Exportar trocas", "Ocorreu um erro. na exportação.", "Fechar");
+                            return;
+                        }
                         txtExportar.Text = await mensagem("Exportando:" + vLoop[i].Descricao);
                         vTotExp = vTotExp + 1;
                     }
-                    // The on-screen list and total are not refreshed here, so after a successful
-                    // export they still show the deleted records until the page is reopened.
                     txtExportar.Text = await mensagem("Exportados " + vTotExp.ToString() + " registros");
 
                     //ao exportar com sucesso apaga registros da base local. 
                     dados.DeletaTrocasAllFilial(filial);
+                    Lprodutos.Clear();
+                    lbTotalTrocas.Text = "Total de registros:0";
                     await DisplayAlert("Exportar trocas", "Exportação concluída e base local apagada", "Fechar");
                 }
                 catch

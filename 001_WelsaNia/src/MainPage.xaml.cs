@@ -234,9 +234,12 @@ namespace WelsaNia
                 for (int i = 0; i <= vLoop.Count - 1; i++)
                 {
                     // Each record is sent with "0" put before COD, a space after Descricao, and
-                    // its local Id. The result of Gravar is never checked, so a failed send still
-                    // counts as exported.
-                    Gravar1.Gravar(vLoop[i].EAN, vLoop[i].Descricao + " ", "0" + vLoop[i].COD, vLoop[i].QTD.ToString(), vLoop[i].Filial, vLoop[i].Id);
+                    // its local Id. A failed send stops the export before anything is deleted.
+                    if (await Gravar1.Gravar(vLoop[i].EAN, vLoop[i].Descricao + " ", "0" + vLoop[i].COD, vLoop[i].QTD.ToString(), vLoop[i].Filial, vLoop[i].Id) != "OK")
+                    {
+                        await DisplayAlert("Exportar trocas", "Falha na exportação!", "Fechar");
+                        return;
+                    }
                     Label label = txtExportar;
                     // mensagem only yields through an empty Task.Run, which gives the label a
                     // chance to redraw between records.
@@ -246,8 +249,8 @@ namespace WelsaNia
                 Label labelFinal = txtExportar;
                 labelFinal.Text = await mensagem("Exportação finalizada");
 
-                // All of this branch's exchanges are deleted once the loop ends, whatever each
-                // Gravar call returned. Anything that failed to send is lost from the phone.
+                // The loop only ends once every record was sent, so the branch's exchanges can
+                // all be deleted.
                 dados.DeletaTrocasAllFilial(App.var011);
                 await DisplayAlert("Exportar trocas", "Exportação concluída e base local apagada", "Fechar");
             }

@@ -85,7 +85,9 @@ namespace WelsaNia.Droid
         
         public async Task<string> Gravar(string EAN, string DESCR, string COD, string QTD, string Filial, int id)
         {
-            string saida = GravarTroca(EAN, DESCR, COD, QTD, Filial, id);
+            string saida = "";
+            // A send that fails, with no network or a server error, is an "Erro" like a refusal.
+            try { saida = GravarTroca(EAN, DESCR, COD, QTD, Filial, id); } catch { }
             if(saida == "OK")
             {
                 return saida;

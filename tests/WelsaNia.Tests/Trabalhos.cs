@@ -132,6 +132,16 @@ public class Trabalhos
 
         lista.FindByName<ListView>("lvTrocas").NotifyRowTapped(0, null);
         Esperar(() => Alertas.Contains("CUIDADO: Apagar o item:ARROZ TIPO 1 5KG"));
+
+        // The server can't be reached: nothing counts as exported and the phone keeps its records.
+        App.Servidor = "http://127.0.0.1:9";
+        Barra(lista, "Exportar");
+        Esperar(() => Alertas.Contains("Exportar trocas: Ocorreu um erro. na exportação."));
+        Assert.Empty(Dados.Trocas);
+        using (var dados = new AcessoDB())
+            Assert.Equal(2, dados.GetTrocas().Count);
+
+        App.Servidor = Endereco;
         Barra(lista, "Exportar");
         Esperar(() => Alertas.Contains("Exportar trocas: Exportação concluída e base local apagada"));
         var exportada = Dados.Trocas.Single();
