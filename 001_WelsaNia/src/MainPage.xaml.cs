@@ -80,6 +80,12 @@ namespace WelsaNia
 
         private async void Gravar_Clicked(object sender, EventArgs e)
         {
+            if (!double.TryParse(txtQtd.Text, out _))
+            {
+                await DisplayAlert("Gravar trocas", "Digite a quantidade!", "Fechar");
+                return;
+            }
+
             IsEnabled = false;
 
             // .Result blocks the UI thread until Gravar finishes. Only the exact string "OK"
@@ -143,7 +149,7 @@ namespace WelsaNia
                 return;
             }
 
-            if (string.IsNullOrEmpty(txtQtd.Text))
+            if (!double.TryParse(txtQtd.Text, out _))
             {
                 await DisplayAlert("Gravar trocas", "Digite a quantidade!", "Fechar");
                 txtQtd.Focus();

@@ -87,6 +87,9 @@ public class Trabalhos
         Digitar(trocas, "mycode", "7891000100103");
         Assert.Equal("ARROZ TIPO 1 5KG", trocas.FindByName<Entry>("lbRetorno").Text);
         Assert.Equal("1001", trocas.FindByName<Entry>("txtCodigo").Text);
+        trocas.FindByName<Entry>("txtQtd").Text = "2##5";
+        Tocar(trocas, "Gravar");
+        Esperar(() => Alertas.Contains("Gravar trocas: Digite a quantidade!"));
         trocas.FindByName<Entry>("txtQtd").Text = "2#5";
         Assert.Equal("2,5", trocas.FindByName<Entry>("txtQtd").Text);
         Tocar(trocas, "Gravar");
