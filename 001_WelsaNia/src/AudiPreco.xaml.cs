@@ -38,18 +38,21 @@ namespace WelsaNia
 				// marshalled to the main thread. A new handler is added on each click, on a new
 				// scanner page.
 				scan.OnScanResult += (result) =>
-
-				Device.BeginInvokeOnMainThread(async () =>
 				{
-					await Navigation.PopAsync();
-					mycode.Text = result.Text;
-					vCode = result.Text;
+					// The camera stops at the first result, so the page is popped once.
+					scan.IsScanning = false;
+					Device.BeginInvokeOnMainThread(async () =>
+					{
+						await Navigation.PopAsync();
+						mycode.Text = result.Text;
+						vCode = result.Text;
 
-					// The scanned code and the branch go into the query string unencoded.
-					string myweb = App.Servidor + "/lojaexemplo/frmAudPreco.aspx?EAN=" + vCode + "&LOJA=" + filial.Text;
-				    try { 
-					this.Browser.Source = myweb; } catch { }
-				});
+						// The scanned code and the branch go into the query string unencoded.
+						string myweb = App.Servidor + "/lojaexemplo/frmAudPreco.aspx?EAN=" + vCode + "&LOJA=" + filial.Text;
+					    try { 
+						this.Browser.Source = myweb; } catch { }
+					});
+				};
 			};
 		}
 

@@ -64,6 +64,8 @@ namespace WelsaNia
             // this point is not handled.
             scan.OnScanResult +=(result) =>
             {
+                // The camera stops at the first result, so the page is popped once.
+                scan.IsScanning = false;
                 // Scan results arrive off the UI thread, so navigation and control updates are
                 // marshalled to the main thread.
                 Device.BeginInvokeOnMainThread ( async () => {

@@ -125,6 +125,8 @@ namespace WelsaNia
             string vCode = "";
             scan.OnScanResult += result =>
             {
+                // The camera stops at the first result, so the page is popped once.
+                scan.IsScanning = false;
                 Device.BeginInvokeOnMainThread(async () =>
                 {
                     await Navigation.PopAsync();

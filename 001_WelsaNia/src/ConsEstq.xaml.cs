@@ -33,6 +33,9 @@ namespace WelsaNia
 
             string vCode = "";
             scan.OnScanResult += (result) =>
+            {
+              // The camera stops at the first result, so the page is popped once.
+              scan.IsScanning = false;
               Device.BeginInvokeOnMainThread(async () =>
               {
                   await Navigation.PopAsync();
@@ -47,6 +50,7 @@ namespace WelsaNia
                   }
                   DependencyService.Get<IConfig>().VerificaEstoque(vCode);
               });
+            };
         }
 
         void Btnconsultar_Clicked(object sender, EventArgs e)

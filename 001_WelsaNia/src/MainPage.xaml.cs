@@ -26,7 +26,7 @@ namespace WelsaNia
             options.TryInverted = true;
             options.UseFrontCameraIfAvailable = true;
 
-            ZXingScannerPage scan = new ZXingScannerPage(null, null);
+            ZXingScannerPage scan = new ZXingScannerPage(options, null);
 
             // The branch number is checked only after the scanner page is built. With no branch
             // set, the page is discarded and never shown.
@@ -43,6 +43,8 @@ namespace WelsaNia
             // vCode is only written inside this closure.
             scan.OnScanResult += (result) =>
             {
+                // The camera stops at the first result, so the page is popped once.
+                scan.IsScanning = false;
                 // OnScanResult may fire off the UI thread, so the pop and all control updates are
                 // sent to the main thread.
                 Device.BeginInvokeOnMainThread(async () =>

@@ -37,6 +37,8 @@ namespace WelsaNia
             // marshalled to the main thread.
             scan.OnScanResult += (result) =>
             {
+                // The camera stops at the first result, so the page is popped once.
+                scan.IsScanning = false;
                 Device.BeginInvokeOnMainThread(async () =>
                 {
                     await Navigation.PopAsync();

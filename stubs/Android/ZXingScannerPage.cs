@@ -15,6 +15,7 @@ namespace ZXing.Net.Mobile.Forms
 
         public Entry Codigo { get; } = new Entry { Placeholder = "CÓDIGO LIDO PELA CÂMERA" };
         public Button Ler { get; } = new Button { Text = "LER" };
+        public bool IsScanning { get; set; } = true;
 
         public ZXingScannerPage(MobileBarcodeScanningOptions options = null, View customOverlay = null)
         {
@@ -22,10 +23,10 @@ namespace ZXing.Net.Mobile.Forms
             INameScope nomes = new NameScope();
             nomes.RegisterName("codigo", Codigo);
             NameScope.SetNameScope(this, nomes);
-            // A camera that reads nothing raises no result.
+            // A camera that is stopped or reads nothing raises no result.
             Ler.Clicked += (s, e) =>
             {
-                if (!string.IsNullOrEmpty(Codigo.Text))
+                if (IsScanning && !string.IsNullOrEmpty(Codigo.Text))
                     OnScanResult?.Invoke(new ZXing.Result(Codigo.Text, null, null, BarcodeFormat.EAN_13));
             };
             Content = new StackLayout { Children = { Codigo, Ler } };

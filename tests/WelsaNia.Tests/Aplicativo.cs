@@ -12,6 +12,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Platform.Android;
 using Xunit;
+using ZXing.Net.Mobile.Forms;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -84,6 +85,18 @@ static class Aplicativo
     }
 
     public static void Tocar(Page pagina, string botao) => ((IButtonController)pagina.FindByName<Button>(botao)).SendClicked();
+
+    // Reads a code with the camera that the button opens; the camera reports it twice, as it can
+    // before its page closes.
+    public static void Ler(Page pagina, string botao, string codigo)
+    {
+        Tocar(pagina, botao);
+        Esperar(() => Atual is ZXingScannerPage);
+        var scanner = (ZXingScannerPage)Atual;
+        scanner.Codigo.Text = codigo;
+        ((IButtonController)scanner.Ler).SendClicked();
+        ((IButtonController)scanner.Ler).SendClicked();
+    }
 
     public static void Barra(Page pagina, string item) => ((IMenuItemController)pagina.ToolbarItems.First(t => t.Text == item)).Activate();
 

@@ -8,7 +8,6 @@ using WelsaNia.Recebimento;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Xunit;
-using ZXing.Net.Mobile.Forms;
 using static Aplicativo;
 
 public class Trabalhos
@@ -108,13 +107,10 @@ public class Trabalhos
         var trocas = Trocas();
         Digitar(trocas, "mycode", "7891000300305");
         Assert.Equal("1003", trocas.FindByName<Entry>("txtCodigo").Text);
-        Tocar(trocas, "scan");
-        var scanner = (ZXingScannerPage)Atual;
-        scanner.Codigo.Text = "7890000000000";
-        ((IButtonController)scanner.Ler).SendClicked();
+        Ler(trocas, "scan", "7890000000000");
         Esperar(() => Atual == trocas);
         Assert.Equal("7890000000000", trocas.FindByName<Entry>("mycode").Text);
-        Assert.Contains("Trocas: Produto não localizado, atualize a lista offline", Alertas);
+        Assert.Single(Alertas, "Trocas: Produto não localizado, atualize a lista offline");
         Assert.Equal(("", ""), (trocas.FindByName<Entry>("lbRetorno").Text, trocas.FindByName<Entry>("txtCodigo").Text));
     }
 
@@ -253,6 +249,9 @@ public class Trabalhos
         contagem.FindByName<Entry>("mycode").Text = "7891000100103";
         Tocar(contagem, "btnconsultar");
         Servida(Url(contagem), "/estoque/inventario/contagem.aspx", "InvID=2611030900", "EAN=7891000100103", "Loja=001", "AREA=DEPOSITO");
+        Ler(contagem, "btnScanner", "7891000200209");
+        Assert.Same(contagem, Atual);
+        Servida(Url(contagem), "/estoque/inventario/contagem.aspx", "EAN=7891000200209", "AREA=DEPOSITO");
 
         contagem.Navigation.PopAsync();
         Barra(pagina, "Importar");
@@ -309,7 +308,8 @@ public class Trabalhos
         Tocar(produtos, "scan");
         Esperar(() => Atual is ScannerRecebimento);
         var scanner = Atual;
-        scanner.FindByName<Entry>("mycode").Text = "7891000200209";
+        Ler(scanner, "scan", "7891000200209");
+        Assert.Same(scanner, Atual);
         Tocar(scanner, "btnOK");
         Esperar(() => scanner.FindByName<Label>("txtDescr").Text == "FEIJAO CARIOCA 1KG");
         scanner.FindByName<Editor>("editQtd1").Text = "4";

@@ -62,6 +62,8 @@ namespace WelsaNia.Inventario
             // reach it.
             scan.OnScanResult += (result) =>
             {
+                // The camera stops at the first result, so the page is popped once.
+                scan.IsScanning = false;
                 // OnScanResult is raised off the UI thread; popping the scanner and setting
                 // controls must run on the main thread.
                 Device.BeginInvokeOnMainThread(async () =>
