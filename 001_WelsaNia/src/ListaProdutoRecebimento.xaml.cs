@@ -37,8 +37,10 @@ namespace WelsaNia
             }
             catch
             {
-                // When loading fails the page stays empty. Lista is never set, so a later save
-                // will fail on it.
+                // When loading fails the page says so and Lista stays empty, so a later save has
+                // nothing to send.
+                Lista = new ObservableCollection<ExpRecebimento>();
+                DisplayAlert("Atualização", "Falha ao carregar os produtos da nota!", "Fechar");
                 return;
             }
 
@@ -130,6 +132,7 @@ namespace WelsaNia
         {
 
             var Recebemimento = DependencyService.Get<IConfig>();
+            string falhas = "";
 
             for (int x = 0; x <= Lista.Count - 1; x++)
             {
@@ -140,24 +143,23 @@ namespace WelsaNia
                     // written.
                     if (!await VerificaDigitacao(x)) { return; }
                     #endregion
-                    // The left side holds six parts and the right side nine, the three dates added
-                    // only on the right. The two strings compare equal only when the three dates
-                    // are all empty strings.
-                    if (Lista[x].CodigoNotaEntrada + Lista[x].Loja + Lista[x].CodigoProduto + Lista[x].Qtd1 + Lista[x].Qtd2 + Lista[x].Qtd3 !=
-                        Lista2[x].CodigoNotaEntrada + Lista2[x].Loja + Lista2[x].CodigoProduto + Lista2[x].Qtd1 + Lista2[x].Qtd2 + Lista2[x].Qtd3 + Lista[x].DataValidade.ToShortDateString() + Lista[x].DataValidade2.ToShortDateString() + Lista[x].DataValidade3.ToShortDateString())
+                    // A row is sent only when its codes, quantities or dates differ from the copy
+                    // loaded with the page.
+                    if (Lista[x].CodigoNotaEntrada + Lista[x].Loja + Lista[x].CodigoProduto + Lista[x].Qtd1 + Lista[x].Qtd2 + Lista[x].Qtd3 + Lista[x].DataValidade.ToShortDateString() + Lista[x].DataValidade2.ToShortDateString() + Lista[x].DataValidade3.ToShortDateString() !=
+                        Lista2[x].CodigoNotaEntrada + Lista2[x].Loja + Lista2[x].CodigoProduto + Lista2[x].Qtd1 + Lista2[x].Qtd2 + Lista2[x].Qtd3 + Lista2[x].DataValidade.ToShortDateString() + Lista2[x].DataValidade2.ToShortDateString() + Lista2[x].DataValidade3.ToShortDateString())
 
                         Recebemimento.GravarProdutoNF(Lista[x].CodigoNotaEntrada, Lista[x].Loja, Lista[x].CodigoProduto,
                             Lista[x].Qtd1, Lista[x].Qtd2, Lista[x].Qtd3, Lista[x].DataValidade.ToShortDateString(), Lista[x].DataValidade2.ToShortDateString(), Lista[x].DataValidade3.ToShortDateString(), Lista[x].Ean);
                 }
                 catch
                 {
-                    // An error on one row skips it, so the completion alert shows even if some
-                    // rows were not saved.
+                    // An error on one row skips it; the alert below names the rows not saved.
+                    falhas += " " + Lista[x].CodigoProduto;
                     continue;
 
                 }
             }
-            await DisplayAlert("Atualização", "Processo concluído!", "Fechar");
+            await DisplayAlert("Atualização", falhas == "" ? "Processo concluído!" : "Produtos não gravados:" + falhas, "Fechar");
         }
 
 

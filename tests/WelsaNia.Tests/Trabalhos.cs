@@ -299,6 +299,14 @@ public class Trabalhos
         Esperar(() => Alertas.Contains("Atualização: Processo concluído!"));
         var item = Dados.Notas.Single(n => n.CodigoNotaEntrada == "5001").Itens[1];
         Assert.Equal(("3,5", validade), (item.Qtd1, item.DataValidade));
+
+        // The server fails: the rows not saved are named, and a list that can't be loaded is reported.
+        Dados.Notas = null;
+        GravarLinha(produtos, 0, "1", validade);
+        Esperar(() => Alertas.Contains("Atualização: Produtos não gravados: 1001 1002"));
+        produtos.Navigation.PopAsync();
+        Atual.FindByName<ListView>("MyListView").NotifyRowTapped(0, null);
+        Esperar(() => Alertas.Contains("Atualização: Falha ao carregar os produtos da nota!"));
     }
 
     [Fact]
@@ -310,6 +318,9 @@ public class Trabalhos
         var scanner = Atual;
         Ler(scanner, "scan", "7891000200209");
         Assert.Same(scanner, Atual);
+        var item = Dados.Notas.Single(n => n.CodigoNotaEntrada == "5001").Itens[1];
+        var terceira = DateTime.Today.AddDays(60);
+        (item.Qtd3, item.DataValidade3) = ("2", terceira);
         Tocar(scanner, "btnOK");
         Esperar(() => scanner.FindByName<Label>("txtDescr").Text == "FEIJAO CARIOCA 1KG");
         scanner.FindByName<Editor>("editQtd1").Text = "4";
@@ -318,8 +329,7 @@ public class Trabalhos
         Tocar(scanner, "btnGravar");
         Esperar(() => Atual == produtos);
         Assert.Contains("Atualização: Produto 1002 atualizado!", Alertas);
-        var item = Dados.Notas.Single(n => n.CodigoNotaEntrada == "5001").Itens[1];
-        Assert.Equal(("4", validade), (item.Qtd1, item.DataValidade));
+        Assert.Equal(("4", validade, "2", terceira), (item.Qtd1, item.DataValidade, item.Qtd3, item.DataValidade3));
         Assert.Equal("4", produtos.FindByName<ListView>("MyListView").ItemsSource.Cast<ExpRecebimento>().ElementAt(1).Qtd1);
     }
 
