@@ -22,8 +22,8 @@ namespace WelsaNia
 			if (pckCargo.SelectedIndex < 0)
 				return;
    			// The service returns ';'-separated fields; only the first, the generated login, is
-   			// shown.
-   			string [] novo = DependencyService.Get<IConfig>().IncluirLogin(txtFilial.Text, txtNome.Text.ToUpper(), txtSenha.Text, pckCargo.Items[pckCargo.SelectedIndex]).Split(';');
+   			// shown. An empty field goes as it is, and the service's refusal is shown the same way.
+   			string [] novo = DependencyService.Get<IConfig>().IncluirLogin(txtFilial.Text, txtNome.Text?.ToUpper(), txtSenha.Text, pckCargo.Items[pckCargo.SelectedIndex]).Split(';');
                    	lbLogin.Text = novo[0].ToString();
 		}
 		

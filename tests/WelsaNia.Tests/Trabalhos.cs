@@ -374,6 +374,8 @@ public class Trabalhos
         var admin = Menu(Entrar("ADMIN", "ADMIN"), "Administrador");
         admin.FindByName<Picker>("pckCargo").SelectedIndex = 2;
         admin.FindByName<Entry>("txtFilial").Text = "004";
+        Tocar(admin, "btn");
+        Assert.Equal("Preencha loja, nome, senha e cargo", admin.FindByName<Label>("lbLogin").Text);
         admin.FindByName<Entry>("txtNome").Text = "fabio";
         admin.FindByName<Entry>("txtSenha").Text = "f1";
         Tocar(admin, "btn");
