@@ -20,7 +20,7 @@ namespace WelsaNia
             menuList = new List<clsMenu>();
 
             // Roles are matched by exact, case-sensitive string comparison. A role that matches no
-            // block gets an empty menu but still opens the VendaOn start page below.
+            // block gets an empty menu and opens the AudiPreco start page below.
             if (App.Cargo == "BASE")
             {
                 menuList.Add(new clsMenu { Titulo = "Lançamento de trocas", TypePage = typeof(MainPage), Loja = App.var011 });
@@ -88,9 +88,9 @@ namespace WelsaNia
             paginaMestreList.ItemsSource = menuList;
 
 
-            // BASE users have no Margem Online entry, so they start on AudiPreco. All other roles,
-            // including unmatched ones, start on VendaOn.
-            if (App.Cargo == "BASE")
+            // A menu with no Margem Online entry (BASE, ADMINISTRATIVO or an unmatched role) starts
+            // on AudiPreco. The other roles start on VendaOn.
+            if (!menuList.Exists(m => m.TypePage == typeof(VendaOn)))
             {
                 Detail = new NavigationPage((Page)Activator.CreateInstance(typeof(AudiPreco)));
             }

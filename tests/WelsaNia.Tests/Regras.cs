@@ -11,7 +11,7 @@ public class Regras
 {
     [Theory]
     [InlineData("EDUARDO", "E123", typeof(AudiPreco), "Lançamento de trocas", "Consultar Movimentação", "Auditoria de preços", "Rupturas de Venda", "Recebimento", "Transferências", "Inventários", "Outras consultas")]
-    [InlineData("DANIELA", "D123", typeof(VendaOn), "Lançamento de trocas", "Consultar Movimentação", "Auditoria de preços", "Gerencial", "Rupturas de Venda", "Recebimento", "Alterar Preço", "Transferências", "Inventários", "Outras consultas")]
+    [InlineData("DANIELA", "D123", typeof(AudiPreco), "Lançamento de trocas", "Consultar Movimentação", "Auditoria de preços", "Gerencial", "Rupturas de Venda", "Recebimento", "Alterar Preço", "Transferências", "Inventários", "Outras consultas")]
     [InlineData("CARLOS", "C123", typeof(VendaOn), "Lançamento de trocas", "Margem Online", "Consultar Movimentação", "Auditoria de preços", "Gerencial", "Rupturas de Venda", "Recebimento", "Transferências", "Inventários")]
     [InlineData("BEATRIZ", "B123", typeof(VendaOn), "Lançamento de trocas", "Margem Online", "Consultar Movimentação", "Auditoria de preços", "Gerencial", "Rupturas de Venda", "Alterar Preço", "Auditoria de Promoção", "Transferências", "Inventários")]
     [InlineData("ADMIN", "ADMIN", typeof(VendaOn), "Lançamento de trocas", "Margem Online", "Consultar Movimentação", "Auditoria de preços", "Gerencial", "Rupturas de Venda", "Alterar Preço", "Auditoria de Promoção", "Transferências", "Inventários", "Recebimento", "Administrador")]
