@@ -106,7 +106,7 @@ namespace WelsaNia.Droid
         public async Task<string> ConsultaNotaEmTransito(string loja)
         {
             List<ClsNotaEmTransito> lstModelNotaEmTransito = new List<ClsNotaEmTransito>();
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
             ClsListaNotaEmTransito clsProdutos = new ClsListaNotaEmTransito();
             client.BaseAddress = new Uri(string.Format(App.Servidor + "/", string.Empty));
             var responseBody = await client.GetStringAsync("meldario/dadosapp/api/App/GetNFTransito?LojaOrigemT=" + loja);
@@ -175,7 +175,7 @@ namespace WelsaNia.Droid
         public async Task<List<WelsaNia.Model.ExpRecebimento>> ListaNFRecebimento(string Data, string Loja)
         {
             List<ExpRecebimento> vRec = new List<ExpRecebimento>();
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
             string link = App.Servidor + "/dadosapi/api/seven/GetListarNF?Data=" + Data + "&Loja=" + Loja.PadLeft(3).Replace(" ", "0");
             var responseBody = await client.GetStringAsync(link);
             string content = responseBody;
@@ -206,10 +206,10 @@ namespace WelsaNia.Droid
         public async Task<List<WelsaNia.Model.ExpRecebimento>> ListaProdutosNF2(string CodigoEntrada, string Loja)
         {
             List<ExpRecebimento> vRec = new List<ExpRecebimento>();
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
             List<ExpRecebimento> ProdutoRetorno = new List<ExpRecebimento>();
             client.BaseAddress = new Uri(string.Format(App.Servidor + "/", string.Empty));
-            HttpResponseMessage response = await client.GetAsync("dadosapi/api/seven/GetListarProdutoPorNota?CodigoNotaEntrada="+CodigoEntrada+"&Loja=" + Loja.PadLeft(3).Replace(" ", "0") + "&Uuser" + App.USER);
+            using HttpResponseMessage response = await client.GetAsync("dadosapi/api/seven/GetListarProdutoPorNota?CodigoNotaEntrada="+CodigoEntrada+"&Loja=" + Loja.PadLeft(3).Replace(" ", "0") + "&Uuser" + App.USER);
             return vRec;
         }
 
