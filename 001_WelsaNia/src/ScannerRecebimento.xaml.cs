@@ -91,7 +91,10 @@ namespace WelsaNia
         async void BtnOK_Clicked(System.Object sender, System.EventArgs e)
         {
             IConfig Recebemimento = DependencyService.Get<IConfig>();
-            var List_Recebemimento = JsonConvert.DeserializeObject<System.Collections.Generic.List<ExpRecebimento>>(Recebemimento.ListarProdutoScannerNF(_CodigoEntrada, _Filial, mycode.Text));
+            string json;
+            try { json = Recebemimento.ListarProdutoScannerNF(_CodigoEntrada, _Filial, mycode.Text); }
+            catch { await DisplayAlert("ERRO", "Servidor não localizado", "Cancelar"); return; }
+            var List_Recebemimento = JsonConvert.DeserializeObject<System.Collections.Generic.List<ExpRecebimento>>(json);
             if (List_Recebemimento.Count > 0)
             {
                 // _CodProd is what BtnGravar_Clicked checks before saving. Only a successful
@@ -181,14 +184,22 @@ namespace WelsaNia
                 // never sent.
                 if (!await VerificaDigitacaoScanner()) return;
 
-
-                Recebemimento.GravarProdutoNF(_CodigoEntrada, _Filial, _CodProd, editQtd1.Text, editQtd2.Text, editQtd3.Text, DtValAte1.Date.ToString(), DtValAte2.Date.ToString(), DtValAte3.Date.ToString(), mycode.Text);
-                await DisplayAlert("Atualização", "Produto " + _CodProd + " atualizado!", "Fechar");
-                // recarregar lista
-                var x = Recebemimento.ListarProdutosNF(_CodigoEntrada, _Filial);
-                // This refreshes the list on the invoice's product page through its listView
-                // member, so the user sees the saved quantities after the pop below.
-                ListaProdutoRecebimento.listView.ItemsSource = JsonConvert.DeserializeObject<ObservableCollection<ExpRecebimento>>(x);  
+                // Without the server the page stays open with what was typed.
+                try
+                {
+                    Recebemimento.GravarProdutoNF(_CodigoEntrada, _Filial, _CodProd, editQtd1.Text, editQtd2.Text, editQtd3.Text, DtValAte1.Date.ToString(), DtValAte2.Date.ToString(), DtValAte3.Date.ToString(), mycode.Text);
+                    await DisplayAlert("Atualização", "Produto " + _CodProd + " atualizado!", "Fechar");
+                    // recarregar lista
+                    var x = Recebemimento.ListarProdutosNF(_CodigoEntrada, _Filial);
+                    // This refreshes the list on the invoice's product page through its listView
+                    // member, so the user sees the saved quantities after the pop below.
+                    ListaProdutoRecebimento.listView.ItemsSource = JsonConvert.DeserializeObject<ObservableCollection<ExpRecebimento>>(x);  
+                }
+                catch
+                {
+                    await DisplayAlert("ERRO", "Servidor não localizado", "Cancelar");
+                    return;
+                }
             }
             else
             {

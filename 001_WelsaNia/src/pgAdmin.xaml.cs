@@ -23,8 +23,10 @@ namespace WelsaNia
 				return;
    			// The service returns ';'-separated fields; only the first, the generated login, is
    			// shown. An empty field goes as it is, and the service's refusal is shown the same way.
+			try {
    			string [] novo = DependencyService.Get<IConfig>().IncluirLogin(txtFilial.Text, txtNome.Text?.ToUpper(), txtSenha.Text, pckCargo.Items[pckCargo.SelectedIndex]).Split(';');
                    	lbLogin.Text = novo[0].ToString();
+			} catch { DisplayAlert("ERRO", "Servidor não localizado", "Cancelar"); }
 		}
 		
 		private async void ListaUser_Clicked(object sender, EventArgs e)

@@ -326,6 +326,16 @@ public class Trabalhos
         scanner.FindByName<Editor>("editQtd1").Text = "4";
         var validade = DateTime.Today.AddDays(30);
         scanner.FindByName<DatePicker>("DtValAte1").Date = validade;
+
+        // The server fails: the page says so and keeps what was typed.
+        var notas = Dados.Notas;
+        Dados.Notas = null;
+        Tocar(scanner, "btnOK");
+        Tocar(scanner, "btnGravar");
+        Esperar(() => Alertas.Count(a => a == "ERRO: Servidor não localizado") == 2);
+        Assert.Same(scanner, Atual);
+        Dados.Notas = notas;
+
         Tocar(scanner, "btnGravar");
         Esperar(() => Atual == produtos);
         Assert.Contains("Atualização: Produto 1002 atualizado!", Alertas);
@@ -376,6 +386,10 @@ public class Trabalhos
         admin.FindByName<Entry>("txtFilial").Text = "004";
         Tocar(admin, "btn");
         Assert.Equal("Preencha loja, nome, senha e cargo", admin.FindByName<Label>("lbLogin").Text);
+        App.Servidor = "http://127.0.0.1:9";
+        Tocar(admin, "btn");
+        Assert.Contains("ERRO: Servidor não localizado", Alertas);
+        App.Servidor = Endereco;
         admin.FindByName<Entry>("txtNome").Text = "fabio";
         admin.FindByName<Entry>("txtSenha").Text = "f1";
         Tocar(admin, "btn");
