@@ -16,7 +16,7 @@ namespace WelsaNia
 
         private async void BtnImport_Clicked(object sender, EventArgs e)
         {
-            // Stays disabled until the import finishes or fails, so a second tap cannot start another run.
+            // Stays disabled until the import ends, so a second tap cannot start another run.
             btnImport.IsEnabled = false; 
             txtImportar.Text = await Mensagem("Aguarde, comunicando-se com o servidor!");
 
