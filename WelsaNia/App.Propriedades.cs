@@ -8,7 +8,7 @@ namespace WelsaNia
     public partial class App : Application
     {
         /// <summary>
-        /// Static and settable from any page; other pages read USER from here.
+        /// Static and settable from any page.
         /// </summary>
         public static string Plataforma { set; get; }
         public static string cLocalDBpath { set; get; }
