@@ -10,9 +10,8 @@ namespace WelsaNia
 {
     public partial class App : Xamarin.Forms.Application
     {
-        public static string SessionCode;
         // The branch (filial) the pages read: the LOJA of the login reply or of the device record.
-        public static string var011 => SessionCode;
+        public static string Filial;
         public static string USER;
         public static string Cargo;
         public static string Serie;
@@ -61,14 +60,14 @@ namespace WelsaNia
 
             string serie = CrossDeviceInfo.Current.Id;
 
-            // The stored record is semicolon-separated; fields 1 to 3 hold session code, user and
+            // The stored record is semicolon-separated; fields 1 to 3 hold branch, user and
             // role, and field 0 is not read.
             string[] listavalores = rs2.SelectApenasSerie(serie).Split(';');
 
             // A single field means this device is not registered, so the setup screen opens.
             if (listavalores.Length > 1)
             {
-                SessionCode = listavalores[1];
+                Filial = listavalores[1];
                 USER = listavalores[2];
                 Cargo = listavalores[3];
 

@@ -14,7 +14,7 @@ namespace WelsaNia
 		public AudiPreco ()
 		{
 			InitializeComponent ();
-			filial.Text = App.var011;
+			filial.Text = App.Filial;
 		}
 
 		private async void Scan_Clicked(object sender, EventArgs e)

@@ -14,7 +14,7 @@ namespace WelsaNia
         public ColetaSaidas()
         {
             InitializeComponent();
-            this.filial.Text = App.var011; //RECEBE A FILIAL LOGADA
+            this.filial.Text = App.Filial; //RECEBE A FILIAL LOGADA
 
             clsTesteHttp testeHttp = new clsTesteHttp();
 

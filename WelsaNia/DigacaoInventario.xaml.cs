@@ -15,8 +15,8 @@ namespace WelsaNia
         public DigacaoInventario()
         {
             InitializeComponent();
-            filial.Text = App.var011;
-            LerInventario(App.var011);
+            filial.Text = App.Filial;
+            LerInventario(App.Filial);
         }
 
         string vRet = "";
@@ -56,7 +56,7 @@ namespace WelsaNia
         /// Set from the entry just before each navigation, so the opened page sees the branch
         /// currently typed.
         /// </summary>
-        public static string VFil = App.var011;
+        public static string VFil = App.Filial;
         private void ListaPeck_Clicked(object sender, EventArgs e)
         {
 

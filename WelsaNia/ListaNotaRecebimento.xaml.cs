@@ -18,12 +18,12 @@ namespace WelsaNia
 			// Pads the store code to at least three digits with leading zeros, e.g. "7" becomes
 			// "007"; longer codes are left as they are. The same normalisation is repeated before
 			// every service call.
-			this.edLoja.Text = App.var011.PadLeft(3).Replace(" ", "0");
+			this.edLoja.Text = App.Filial.PadLeft(3).Replace(" ", "0");
 			this.edLoja.IsEnabled = false;
 
 			// The store field stays read-only for every code except "999", so only that code can
 			// query other stores.
-			if (App.var011 == "999"){
+			if (App.Filial == "999"){
 				this.edLoja.IsEnabled = true;
 			}
 		}

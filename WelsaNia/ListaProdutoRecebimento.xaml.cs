@@ -77,7 +77,7 @@ namespace WelsaNia
         }
         async void Scan_Clicked(object sender, EventArgs e)
         {
-            if (string.IsNullOrEmpty(App.var011))
+            if (string.IsNullOrEmpty(App.Filial))
             {
                 await DisplayAlert("ERRO", "Digite o número da Filial", "Fechar");
                 return;

@@ -25,7 +25,7 @@ namespace WelsaNia
         {
             InitializeComponent();
 
-            filial = App.var011;
+            filial = App.Filial;
             lbFilial.Text = "Filial:" + filial;
 
             //Listar todos os contados da filial

@@ -23,47 +23,47 @@ namespace WelsaNia
             // block gets an empty menu and opens the AudiPreco start page below.
             if (App.Cargo == "BASE")
             {
-                menuList.Add(new clsMenu { Titulo = "Lançamento de trocas", TypePage = typeof(MainPage), Loja = App.var011 });
+                menuList.Add(new clsMenu { Titulo = "Lançamento de trocas", TypePage = typeof(MainPage), Loja = App.Filial });
                 menuList.Add(new clsMenu { Titulo = "Consultar Movimentação", TypePage = typeof(ConsEstq) });
                 menuList.Add(new clsMenu { Titulo = "Auditoria de preços", TypePage = typeof(AudiPreco) });
                 menuList.Add(new clsMenu { Titulo = "Rupturas de Venda", TypePage = typeof(Rupturas2) });
-                menuList.Add(new clsMenu { Titulo = "Recebimento", TypePage = typeof(ListaNotaRecebimento), Loja = App.var011 });
-                menuList.Add(new clsMenu { Titulo = "Transferências", TypePage = typeof(ColetaSaidas), Loja = App.var011 });
-                menuList.Add(new clsMenu { Titulo = "Inventários", TypePage = typeof(DigacaoInventario), Loja = App.var011 });
-                menuList.Add(new clsMenu { Titulo = "Outras consultas", TypePage = typeof(WelsaNia.Recebimento.Menu_base), Loja = App.var011 });
+                menuList.Add(new clsMenu { Titulo = "Recebimento", TypePage = typeof(ListaNotaRecebimento), Loja = App.Filial });
+                menuList.Add(new clsMenu { Titulo = "Transferências", TypePage = typeof(ColetaSaidas), Loja = App.Filial });
+                menuList.Add(new clsMenu { Titulo = "Inventários", TypePage = typeof(DigacaoInventario), Loja = App.Filial });
+                menuList.Add(new clsMenu { Titulo = "Outras consultas", TypePage = typeof(WelsaNia.Recebimento.Menu_base), Loja = App.Filial });
             }
             if (App.Cargo == "ADMINISTRATIVO")
             {
-                menuList.Add(new clsMenu { Titulo = "Lançamento de trocas", TypePage = typeof(MainPage), Loja = App.var011 });
+                menuList.Add(new clsMenu { Titulo = "Lançamento de trocas", TypePage = typeof(MainPage), Loja = App.Filial });
                 menuList.Add(new clsMenu { Titulo = "Consultar Movimentação", TypePage = typeof(ConsEstq) });
                 menuList.Add(new clsMenu { Titulo = "Auditoria de preços", TypePage = typeof(AudiPreco) });
                 menuList.Add(new clsMenu { Titulo = "Gerencial", TypePage = typeof(menuGerencial) });
                 menuList.Add(new clsMenu { Titulo = "Rupturas de Venda", TypePage = typeof(Rupturas2) });
-                menuList.Add(new clsMenu { Titulo = "Recebimento", TypePage = typeof(ListaNotaRecebimento), Loja = App.var011 });
+                menuList.Add(new clsMenu { Titulo = "Recebimento", TypePage = typeof(ListaNotaRecebimento), Loja = App.Filial });
                 // This entry and Auditoria de Promoção carry App.USER in Loja, while the other
-                // entries carry App.var011 or nothing.
+                // entries carry App.Filial or nothing.
                 menuList.Add(new clsMenu { Titulo = "Alterar Preço", TypePage = typeof(AlterarPreco), Loja = App.USER });
-                menuList.Add(new clsMenu { Titulo = "Transferências", TypePage = typeof(ColetaSaidas), Loja = App.var011 });
-                menuList.Add(new clsMenu { Titulo = "Inventários", TypePage = typeof(DigacaoInventario), Loja = App.var011 });
-                menuList.Add(new clsMenu { Titulo = "Outras consultas", TypePage = typeof(WelsaNia.Recebimento.Menu_base), Loja = App.var011 });
+                menuList.Add(new clsMenu { Titulo = "Transferências", TypePage = typeof(ColetaSaidas), Loja = App.Filial });
+                menuList.Add(new clsMenu { Titulo = "Inventários", TypePage = typeof(DigacaoInventario), Loja = App.Filial });
+                menuList.Add(new clsMenu { Titulo = "Outras consultas", TypePage = typeof(WelsaNia.Recebimento.Menu_base), Loja = App.Filial });
             }
             if (App.Cargo == "GERENTE")
             {
 
-                menuList.Add(new clsMenu { Titulo = "Lançamento de trocas", TypePage = typeof(MainPage), Loja = App.var011 });
+                menuList.Add(new clsMenu { Titulo = "Lançamento de trocas", TypePage = typeof(MainPage), Loja = App.Filial });
                 // Margem Online is offered only to GERENTE, DIRETORIA and ADMIN.
                 menuList.Add(new clsMenu { Titulo = "Margem Online", TypePage = typeof(VendaOn) });
                 menuList.Add(new clsMenu { Titulo = "Consultar Movimentação", TypePage = typeof(ConsEstq) });
                 menuList.Add(new clsMenu { Titulo = "Auditoria de preços", TypePage = typeof(AudiPreco) });
                 menuList.Add(new clsMenu { Titulo = "Gerencial", TypePage = typeof(menuGerencial) });
                 menuList.Add(new clsMenu { Titulo = "Rupturas de Venda", TypePage = typeof(Rupturas2) });
-                menuList.Add(new clsMenu { Titulo = "Recebimento", TypePage = typeof(ListaNotaRecebimento), Loja = App.var011 });
-                menuList.Add(new clsMenu { Titulo = "Transferências", TypePage = typeof(ColetaSaidas), Loja = App.var011 });
-                menuList.Add(new clsMenu { Titulo = "Inventários", TypePage = typeof(DigacaoInventario), Loja = App.var011 });
+                menuList.Add(new clsMenu { Titulo = "Recebimento", TypePage = typeof(ListaNotaRecebimento), Loja = App.Filial });
+                menuList.Add(new clsMenu { Titulo = "Transferências", TypePage = typeof(ColetaSaidas), Loja = App.Filial });
+                menuList.Add(new clsMenu { Titulo = "Inventários", TypePage = typeof(DigacaoInventario), Loja = App.Filial });
             }
             if (App.Cargo == "DIRETORIA" || App.Cargo == "ADMIN")
             {
-                menuList.Add(new clsMenu { Titulo = "Lançamento de trocas", TypePage = typeof(MainPage), Loja = App.var011 });
+                menuList.Add(new clsMenu { Titulo = "Lançamento de trocas", TypePage = typeof(MainPage), Loja = App.Filial });
                 menuList.Add(new clsMenu { Titulo = "Margem Online", TypePage = typeof(VendaOn) });
                 menuList.Add(new clsMenu { Titulo = "Consultar Movimentação", TypePage = typeof(ConsEstq) });
                 menuList.Add(new clsMenu { Titulo = "Auditoria de preços", TypePage = typeof(AudiPreco) });
@@ -71,16 +71,16 @@ namespace WelsaNia
                 menuList.Add(new clsMenu { Titulo = "Rupturas de Venda", TypePage = typeof(Rupturas2) });
                 menuList.Add(new clsMenu { Titulo = "Alterar Preço", TypePage = typeof(AlterarPreco), Loja = App.USER });
                 menuList.Add(new clsMenu { Titulo = "Auditoria de Promoção", TypePage = typeof(AuditPromocao), Loja = App.USER });
-                menuList.Add(new clsMenu { Titulo = "Transferências", TypePage = typeof(ColetaSaidas), Loja = App.var011 });
-                menuList.Add(new clsMenu { Titulo = "Inventários", TypePage = typeof(DigacaoInventario), Loja = App.var011 });
+                menuList.Add(new clsMenu { Titulo = "Transferências", TypePage = typeof(ColetaSaidas), Loja = App.Filial });
+                menuList.Add(new clsMenu { Titulo = "Inventários", TypePage = typeof(DigacaoInventario), Loja = App.Filial });
             }
             // ADMIN already got the DIRETORIA entries in the block above, since the role checks
             // are separate ifs and not else-ifs. This block appends Recebimento and Administrador
             // after them, so they appear at the end of the ADMIN menu.
             if (App.Cargo == "ADMIN")
             {
-                menuList.Add(new clsMenu { Titulo = "Recebimento", TypePage = typeof(ListaNotaRecebimento), Loja = App.var011 });
-                menuList.Add(new clsMenu { Titulo = "Administrador", TypePage = typeof(pgAdmin), Loja = App.var011 });
+                menuList.Add(new clsMenu { Titulo = "Recebimento", TypePage = typeof(ListaNotaRecebimento), Loja = App.Filial });
+                menuList.Add(new clsMenu { Titulo = "Administrador", TypePage = typeof(pgAdmin), Loja = App.Filial });
             }
 
             // The source is set once, after all role blocks. A plain List raises no change

@@ -12,9 +12,9 @@ namespace WelsaNia
         public MainPage()
         {
             InitializeComponent();
-            // App.var011 holds the branch number. It is read only when the page is built, so later
+            // App.Filial holds the branch number. It is read only when the page is built, so later
             // changes do not update this label.
-            lbFilial.Text = "Filial número: " + App.var011;
+            lbFilial.Text = "Filial número: " + App.Filial;
         }
 
         private async void Scan_Clicked(object sender, EventArgs e)
@@ -30,7 +30,7 @@ namespace WelsaNia
 
             // The branch number is checked only after the scanner page is built. With no branch
             // set, the page is discarded and never shown.
-            if (string.IsNullOrEmpty(App.var011))
+            if (string.IsNullOrEmpty(App.Filial))
             {
                 await DisplayAlert("ERRO", "Digite o número da Filial", "Fechar");
                 return;
@@ -92,7 +92,7 @@ namespace WelsaNia
 
             // .Result blocks the UI thread until Gravar finishes. Only the exact string "OK"
             // counts as success.
-            if (DependencyService.Get<IConfig>().Gravar(mycode.Text, lbRetorno.Text, txtCodigo.Text, txtQtd.Text, App.var011, 0).Result == "OK")
+            if (DependencyService.Get<IConfig>().Gravar(mycode.Text, lbRetorno.Text, txtCodigo.Text, txtQtd.Text, App.Filial, 0).Result == "OK")
             {
                 await DisplayAlert("Gravar trocas", "Produto incluído com sucesso!", "Fechar");
 
@@ -101,7 +101,7 @@ namespace WelsaNia
                     COD = txtCodigo.Text,
                     Descricao = lbRetorno.Text,
                     EAN = mycode.Text,
-                    Filial = App.var011,
+                    Filial = App.Filial,
                     QTD = Convert.ToDouble(txtQtd.Text),
                     Data = DateTime.Now.Date
                 };
@@ -111,7 +111,7 @@ namespace WelsaNia
                     COD = txtCodigo.Text,
                     Descricao = lbRetorno.Text,
                     EAN = mycode.Text,
-                    Filial = App.var011,
+                    Filial = App.Filial,
                     QTD = Convert.ToDouble(txtQtd.Text),
                     Data = DateTime.Now.Date
                 };
@@ -162,7 +162,7 @@ namespace WelsaNia
             produto.COD = txtCodigo.Text;
             produto.Descricao = lbRetorno.Text;
             produto.EAN = mycode.Text;
-            produto.Filial = App.var011;
+            produto.Filial = App.Filial;
             produto.QTD = Convert.ToDouble(txtQtd.Text);
             produto.Data = DateTime.Now.Date;
 
@@ -170,7 +170,7 @@ namespace WelsaNia
             cadastro.COD = txtCodigo.Text;
             cadastro.Descricao = lbRetorno.Text;
             cadastro.EAN = mycode.Text;
-            cadastro.Filial = App.var011;
+            cadastro.Filial = App.Filial;
             cadastro.QTD = Convert.ToDouble(txtQtd.Text);
             cadastro.Data = DateTime.Now.Date;
 
@@ -179,7 +179,7 @@ namespace WelsaNia
                 COD = txtCodigo.Text,
                 Descricao = lbRetorno.Text,
                 EAN = mycode.Text,
-                Filial = App.var011,
+                Filial = App.Filial,
                 QTD = Convert.ToDouble(txtQtd.Text),
                 Data = DateTime.Now.Date
             };
@@ -237,7 +237,7 @@ namespace WelsaNia
             using (AcessoDB dados = new AcessoDB())
             {
                 IConfig Gravar1 = DependencyService.Get<IConfig>();
-                List<Trocas> vLoop = dados.GetTrocasFilial(App.var011);
+                List<Trocas> vLoop = dados.GetTrocasFilial(App.Filial);
 
                 for (int i = 0; i <= vLoop.Count - 1; i++)
                 {
@@ -259,7 +259,7 @@ namespace WelsaNia
 
                 // The loop only ends once every record was sent, so the branch's exchanges can
                 // all be deleted.
-                dados.DeletaTrocasAllFilial(App.var011);
+                dados.DeletaTrocasAllFilial(App.Filial);
                 await DisplayAlert("Exportar trocas", "Exportação concluída e base local apagada", "Fechar");
             }
         }

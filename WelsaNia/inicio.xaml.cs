@@ -31,16 +31,16 @@ namespace WelsaNia
                 // Both fields are upper-cased, so case never matters for name or password.
                 string log = config.Login(txtNome.Text.ToUpper(), txtSenha.Text.ToUpper());
 
-                // Any other reply must hold at least three ';'-separated fields: session code,
+                // Any other reply must hold at least three ';'-separated fields: branch,
                 // user, role.
                 if (log != "Usuario invalido")
                 {
                     string[] valores = log.Split(';');
-                    App.SessionCode = (valores[0]);
+                    App.Filial = valores[0];
                     App.USER = valores[1];
                     App.Cargo = valores[2];
 
-                    // Registers this device's Id under the session code and user.
+                    // Registers this device's Id under the branch and user.
                     config.SelectSerie(valores[0], valores[1], UUID);
 
                     Application.Current.MainPage = new MainMasterPage();

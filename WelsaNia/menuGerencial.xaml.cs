@@ -22,8 +22,8 @@ namespace WelsaNia
                     Browser.Source = oHttp.BrowserLocal();
                     return;
                 }
-                // The store code from App.var011 is appended without URL encoding.
-                string cPath = App.Servidor + "/meldario/menuGerencial.aspx?loja=" + App.var011;
+                // The store code from App.Filial is appended without URL encoding.
+                string cPath = App.Servidor + "/meldario/menuGerencial.aspx?loja=" + App.Filial;
                 Browser.Source = cPath;
             }
             catch

@@ -25,7 +25,7 @@ namespace WelsaNia
                 }
                 // Store and user are appended unencoded, so special characters in either change
                 // the query.
-                string cPath = App.Servidor + "/meldario/trocas/reltrocas.aspx?FILIAL=" + App.var011 + "&USER=" + App.USER;
+                string cPath = App.Servidor + "/meldario/trocas/reltrocas.aspx?FILIAL=" + App.Filial + "&USER=" + App.USER;
                 Browser.Source = cPath;
             }
             catch

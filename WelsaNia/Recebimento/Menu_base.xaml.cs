@@ -8,7 +8,7 @@ namespace WelsaNia.Recebimento
         {
             InitializeComponent();
             // The page is chosen per store through the LOJA query parameter.
-            Browser.Source = App.Servidor + "/loja/menu_base.aspx?LOJA=" + App.var011;
+            Browser.Source = App.Servidor + "/loja/menu_base.aspx?LOJA=" + App.Filial;
         }
     }
 }

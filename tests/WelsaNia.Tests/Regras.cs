@@ -22,7 +22,7 @@ public class Regras
         Assert.IsType(inicial, ((NavigationPage)menu.Detail).CurrentPage);
         Assert.Equal(" Usuário:" + nome, menu.FindByName<Label>("txtUserMenu").Text);
         foreach (var item in menu.menuList.Where(m => new[] { "Lançamento de trocas", "Recebimento", "Transferências", "Inventários" }.Contains(m.Titulo)))
-            Assert.Equal(App.var011, item.Loja);
+            Assert.Equal(App.Filial, item.Loja);
     }
 
     [Fact]

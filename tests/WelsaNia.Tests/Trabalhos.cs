@@ -21,7 +21,7 @@ public class Trabalhos
         Assert.IsType<inicio>(Abrir());
         Entrar("ADMIN", "ADMIN");
         Assert.IsType<MainMasterPage>(Abrir());
-        Assert.Equal("001", App.var011);
+        Assert.Equal("001", App.Filial);
     }
 
     [Fact]
@@ -41,7 +41,7 @@ public class Trabalhos
         inicio.FindByName<Entry>("txtSenha").Text = "admin";
         Tocar(inicio, "btn");
         Assert.IsType<MainMasterPage>(Application.Current.MainPage);
-        Assert.Equal(("001", "ADMIN", "ADMIN"), (App.var011, App.USER, App.Cargo));
+        Assert.Equal(("001", "ADMIN", "ADMIN"), (App.Filial, App.USER, App.Cargo));
         Assert.Equal(Plugin.DeviceInfo.CrossDeviceInfo.Current.Id, Dados.Usuarios.Single(u => u.Nome == "ADMIN").Serie);
     }
 
@@ -401,6 +401,6 @@ public class Trabalhos
 
         Dados.Usuarios.ForEach(u => u.Serie = null);
         Entrar((inicio)Abrir(), "fabio", "f1");
-        Assert.Equal(("004", "FABIO", "GERENTE"), (App.var011, App.USER, App.Cargo));
+        Assert.Equal(("004", "FABIO", "GERENTE"), (App.Filial, App.USER, App.Cargo));
     }
 }
