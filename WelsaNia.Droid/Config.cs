@@ -43,36 +43,36 @@ namespace WelsaNia.Droid
 
         public string GravarTroca(string EAN,string DESCR,string COD,string QTD,string Filial,int id)
         {
-            MeldaRio2.SevenWS FN2 = new MeldaRio2.SevenWS();
-            string retorno = FN2.GravarItem(EAN, COD, DESCR, QTD, Filial, id.ToString(), App.USER);
+            MeldaRio2.SevenWS servico = new MeldaRio2.SevenWS();
+            string retorno = servico.GravarItem(EAN, COD, DESCR, QTD, Filial, id.ToString(), App.USER);
             return retorno;
         }
        
         public string Login(string NOME, string SENHA)
         {
-            MeldaRio2.SevenWS FN2 = new MeldaRio2.SevenWS();
-            string retorno = FN2.Login(NOME,SENHA);
+            MeldaRio2.SevenWS servico = new MeldaRio2.SevenWS();
+            string retorno = servico.Login(NOME,SENHA);
             return retorno;
         }
 
         public string IncluirLogin(string LOJA,string NOME,string SENHA, string CARGO)
         {
-            MeldaRio2.SevenWS FN2 = new MeldaRio2.SevenWS();
-            string retorno = FN2.IncluirLogin(LOJA,NOME,SENHA,CARGO);
+            MeldaRio2.SevenWS servico = new MeldaRio2.SevenWS();
+            string retorno = servico.IncluirLogin(LOJA,NOME,SENHA,CARGO);
             return retorno;
         }
 
         public string SelectSerie(string LOJA, string NOME, string SERIE)
         {
-            MeldaRio2.SevenWS FN2 = new MeldaRio2.SevenWS();
-            string retorno = FN2.SelectSerie(LOJA, NOME, SERIE);
+            MeldaRio2.SevenWS servico = new MeldaRio2.SevenWS();
+            string retorno = servico.SelectSerie(LOJA, NOME, SERIE);
             return retorno;
         }
 
         public string SelectApenasSerie (string SERIE)
         {
-            MeldaRio2.SevenWS FN2 = new MeldaRio2.SevenWS();
-            string retorno = FN2.SelectApenasSerie(SERIE);
+            MeldaRio2.SevenWS servico = new MeldaRio2.SevenWS();
+            string retorno = servico.SelectApenasSerie(SERIE);
             return retorno;
         }
 

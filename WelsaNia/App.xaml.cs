@@ -23,10 +23,10 @@ namespace WelsaNia
         {
             InitializeComponent();
 
-            clsTesteHttp htpv2 = new clsTesteHttp();
+            clsTesteHttp testeHttp = new clsTesteHttp();
             // Only an exact "ERRO" result shows the connection message; any exception from the
             // check is swallowed and startup goes on to the device lookup.
-            try { if (htpv2.TestaHttp() == "ERRO") 
+            try { if (testeHttp.TestaHttp() == "ERRO") 
             {
                     Label bt = new Label
                     {
@@ -56,13 +56,13 @@ namespace WelsaNia
 
 
 
-            IConfig rs2 = DependencyService.Get<IConfig>();
+            IConfig config = DependencyService.Get<IConfig>();
 
             string serie = CrossDeviceInfo.Current.Id;
 
             // The stored record is semicolon-separated; fields 1 to 3 hold branch, user and
             // role, and field 0 is not read.
-            string[] listavalores = rs2.SelectApenasSerie(serie).Split(';');
+            string[] listavalores = config.SelectApenasSerie(serie).Split(';');
 
             // A single field means this device is not registered, so the setup screen opens.
             if (listavalores.Length > 1)

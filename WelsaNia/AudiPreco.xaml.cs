@@ -19,12 +19,12 @@ namespace WelsaNia
 
 		private async void Scan_Clicked(object sender, EventArgs e)
 		{
-			clsTesteHttp vsetun = new clsTesteHttp();
+			clsTesteHttp testeHttp = new clsTesteHttp();
 			// The server is probed before the scanner opens; when it reports "ERRO", the local
 			// page is shown and no scan starts.
-			if (vsetun.TestaHttp() == "ERRO")
+			if (testeHttp.TestaHttp() == "ERRO")
 			{
-				Browser.Source = vsetun.BrowserLocal();
+				Browser.Source = testeHttp.BrowserLocal();
 			}
 			else
 			{
@@ -59,9 +59,9 @@ namespace WelsaNia
 
 		private void Btnconsultar_Clicked(object sender, EventArgs e)
 		{
-			clsTesteHttp visetur = new clsTesteHttp();
+			clsTesteHttp testeHttp = new clsTesteHttp();
 			try {
-			if (visetur.TestaHttp() == "ERRO")
+			if (testeHttp.TestaHttp() == "ERRO")
 			{
 				// The alert is not awaited, so the method returns at once.
 				DisplayAlert("ERRO", "Servidor não localizado", "Cancelar");
@@ -77,10 +77,10 @@ namespace WelsaNia
 
 		private void ListaPrco_Clicked(object sender, EventArgs e)
 		{
-			clsTesteHttp ouramario = new clsTesteHttp();
-			if (ouramario.TestaHttp() == "ERRO")
+			clsTesteHttp testeHttp = new clsTesteHttp();
+			if (testeHttp.TestaHttp() == "ERRO")
 			{
-				Browser.Source = ouramario.BrowserLocal();
+				Browser.Source = testeHttp.BrowserLocal();
 			} else {
 				string myweb = App.Servidor + "/lojaexemplo/frmlistaprc.aspx?FILIAL=" + filial.Text;
 				Browser.Source = myweb;

@@ -19,13 +19,13 @@ namespace WelsaNia
 
         async void Scan_Clicked(object sender, EventArgs e)
         {
-            clsTesteHttp pClasse = new clsTesteHttp();
+            clsTesteHttp testeHttp = new clsTesteHttp();
             String Status;
 
-            Status = pClasse.TestaHttp();
+            Status = testeHttp.TestaHttp();
             if (Status == "ERRO")
             {
-                Browser.Source = pClasse.BrowserLocal();
+                Browser.Source = testeHttp.BrowserLocal();
                 return;
             }
             ZXingScannerPage scan = new ZXingScannerPage();
@@ -55,13 +55,13 @@ namespace WelsaNia
 
         void Btnconsultar_Clicked(object sender, EventArgs e)
         {
-            clsTesteHttp pClasse = new clsTesteHttp();
+            clsTesteHttp testeHttp = new clsTesteHttp();
             String Status;
 
-            Status = pClasse.TestaHttp();
+            Status = testeHttp.TestaHttp();
             if (Status == "ERRO")
             {
-                Browser.Source = pClasse.BrowserLocal();
+                Browser.Source = testeHttp.BrowserLocal();
                 return;
             }
 

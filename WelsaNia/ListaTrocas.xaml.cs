@@ -99,7 +99,7 @@ namespace WelsaNia
 
             using (var dados = new AcessoDB())
             {
-                IConfig Gravar1 = DependencyService.Get<IConfig>();
+                IConfig config = DependencyService.Get<IConfig>();
 
                 try
                 {
@@ -111,7 +111,7 @@ namespace WelsaNia
                         // The code is sent with a leading "0" and the description with a trailing
                         // space, so a code of 123 goes out as "0123". A failed send stops the
                         // export before anything is deleted.
-                        if (await Gravar1.Gravar(vLoop[i].EAN, vLoop[i].Descricao + " ", "0" + vLoop[i].COD, vLoop[i].QTD.ToString(),
+                        if (await config.Gravar(vLoop[i].EAN, vLoop[i].Descricao + " ", "0" + vLoop[i].COD, vLoop[i].QTD.ToString(),
                                               vLoop[i].Filial, vLoop[i].Id) != "OK")
                         {
                             await DisplayAlert("Exportar trocas", "Ocorreu um erro. na exportação.", "Fechar");

@@ -236,14 +236,14 @@ namespace WelsaNia
 
             using (AcessoDB dados = new AcessoDB())
             {
-                IConfig Gravar1 = DependencyService.Get<IConfig>();
+                IConfig config = DependencyService.Get<IConfig>();
                 List<Trocas> vLoop = dados.GetTrocasFilial(App.Filial);
 
                 for (int i = 0; i <= vLoop.Count - 1; i++)
                 {
                     // Each record is sent with "0" put before COD, a space after Descricao, and
                     // its local Id. A failed send stops the export before anything is deleted.
-                    if (await Gravar1.Gravar(vLoop[i].EAN, vLoop[i].Descricao + " ", "0" + vLoop[i].COD, vLoop[i].QTD.ToString(), vLoop[i].Filial, vLoop[i].Id) != "OK")
+                    if (await config.Gravar(vLoop[i].EAN, vLoop[i].Descricao + " ", "0" + vLoop[i].COD, vLoop[i].QTD.ToString(), vLoop[i].Filial, vLoop[i].Id) != "OK")
                     {
                         await DisplayAlert("Exportar trocas", "Falha na exportação!", "Fechar");
                         return;
