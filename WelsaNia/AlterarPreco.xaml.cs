@@ -52,7 +52,6 @@ namespace WelsaNia
             var scan = new ZXingScannerPage();
             await Navigation.PushAsync(scan);
 
-            string vCode = "";
             scan.OnScanResult += (result) =>
             {
                 // The camera stops at the first result, so the page is popped once.
@@ -62,7 +61,6 @@ namespace WelsaNia
                     await Navigation.PopAsync();
 
                     mycode.Text = result.Text;
-                    vCode = result.Text;
                     string vUrl = App.ServidorLoja + "/lojaprecos/vda2/admPreco.aspx?EAN=" + CodificaEan(mycode.Text) + "&USER=" + WelsaNia.App.USER;
                     try
                     {

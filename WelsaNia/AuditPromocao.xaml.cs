@@ -59,7 +59,6 @@ namespace WelsaNia
             //configurando leitura de código de barras
             var scan = new ZXingScannerPage();
             await Navigation.PushAsync(scan);
-            string vCode = "";
             // The handler is attached after the scanner page is pushed, so a result raised before
             // this point is not handled.
             scan.OnScanResult +=(result) =>
@@ -73,8 +72,6 @@ namespace WelsaNia
                     await Navigation.PopAsync();
 
                     mycode.Text = result.Text;
-                    // vCode is captured by the closure but not read after this assignment.
-                    vCode = result.Text;
                     //buscar os dados do código
 
                     string vLink = App.Servidor + "/app/vda2/AuditPromocao.aspx?" + "EAN=" + Uri.EscapeDataString(mycode.Text ?? "") + "&USER=" + Uri.EscapeDataString(App.USER ?? "");

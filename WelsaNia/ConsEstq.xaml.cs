@@ -20,10 +20,8 @@ namespace WelsaNia
         async void Scan_Clicked(object sender, EventArgs e)
         {
             clsTesteHttp testeHttp = new clsTesteHttp();
-            String Status;
 
-            Status = testeHttp.TestaHttp();
-            if (Status == "ERRO")
+            if (testeHttp.TestaHttp() == "ERRO")
             {
                 Browser.Source = testeHttp.BrowserLocal();
                 return;
@@ -56,10 +54,8 @@ namespace WelsaNia
         void Btnconsultar_Clicked(object sender, EventArgs e)
         {
             clsTesteHttp testeHttp = new clsTesteHttp();
-            String Status;
 
-            Status = testeHttp.TestaHttp();
-            if (Status == "ERRO")
+            if (testeHttp.TestaHttp() == "ERRO")
             {
                 Browser.Source = testeHttp.BrowserLocal();
                 return;

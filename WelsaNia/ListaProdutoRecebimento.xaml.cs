@@ -92,9 +92,8 @@ namespace WelsaNia
         /// Checks one row of Lista before saving. Returns false after showing an alert, so the
         /// caller stops the whole save.
         /// </summary>
-        private async Task<bool> VerificaDigitacao(int Contador)
+        private async Task<bool> VerificaDigitacao(int x)
         {
-            int x = Contador;
             try
             {
                 // The "0" prefix lets an empty or blank quantity parse as 0, so a slot with no
@@ -115,12 +114,11 @@ namespace WelsaNia
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
 
                 // Any parse or conversion error is turned into a generic alert that names the
                 // product code.
-                var f = ex.ToString();
                 await DisplayAlert("Atualização", "Verifique os dados do produto:" + Lista[x].CodigoProduto, "Fechar");
                 return false;
             }

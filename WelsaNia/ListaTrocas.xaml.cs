@@ -5,7 +5,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.Threading.Tasks;
 using Plugin.DeviceInfo;
-using Xamarin.Forms;
 
 
 namespace WelsaNia

@@ -92,11 +92,11 @@ namespace WelsaNia
             // on AudiPreco. The other roles start on VendaOn.
             if (!menuList.Exists(m => m.TypePage == typeof(VendaOn)))
             {
-                Detail = new NavigationPage((Page)Activator.CreateInstance(typeof(AudiPreco)));
+                Detail = new NavigationPage(new AudiPreco());
             }
             else
             {
-                Detail = new NavigationPage((Page)Activator.CreateInstance(typeof(VendaOn)));
+                Detail = new NavigationPage(new VendaOn());
             }
             // The user name is read once, when the page is built.
             txtUserMenu.Text = " Usuário:" + App.USER;

@@ -38,9 +38,7 @@ namespace WelsaNia
 
             await Navigation.PushAsync(scan);
 
-            string vCode = "";
             // The handler is attached after PushAsync, so the scanner page is already showing.
-            // vCode is only written inside this closure.
             scan.OnScanResult += (result) =>
             {
                 // The camera stops at the first result, so the page is popped once.
@@ -51,7 +49,6 @@ namespace WelsaNia
                 {
                     await Navigation.PopAsync();
                     mycode.Text = result.Text;
-                    vCode = result.Text;
 
                     using (AcessoDB dados = new AcessoDB())
                     {
@@ -248,14 +245,12 @@ namespace WelsaNia
                         await DisplayAlert("Exportar trocas", "Falha na exportação!", "Fechar");
                         return;
                     }
-                    Label label = txtExportar;
                     // mensagem only yields through an empty Task.Run, which gives the label a
                     // chance to redraw between records.
-                    label.Text = await mensagem("Exportando:" + vLoop[i].Descricao);
+                    txtExportar.Text = await mensagem("Exportando:" + vLoop[i].Descricao);
                 }
 
-                Label labelFinal = txtExportar;
-                labelFinal.Text = await mensagem("Exportação finalizada");
+                txtExportar.Text = await mensagem("Exportação finalizada");
 
                 // The loop only ends once every record was sent, so the branch's exchanges can
                 // all be deleted.

@@ -32,7 +32,6 @@ namespace WelsaNia
             }
             var scan = new ZXingScannerPage();
             await Navigation.PushAsync(scan);
-            string vCode = "";
             // The handler fires off the UI thread, so the page pop and field updates are
             // marshalled to the main thread.
             scan.OnScanResult += (result) =>
@@ -43,7 +42,6 @@ namespace WelsaNia
                 {
                     await Navigation.PopAsync();
                     mycode.Text = result.Text;
-                    vCode = result.Text;
 
                     using (var dd = new WelsaNia.AcessoDB())
                     {
@@ -166,9 +164,8 @@ namespace WelsaNia
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                ex.ToString();
                 await DisplayAlert("Atualização", "Verifique os dados do produto:" + _CodProd, "Fechar");
                 return false;
             }

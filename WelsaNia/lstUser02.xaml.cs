@@ -11,10 +11,9 @@ namespace WelsaNia
             // Must run first so Browser exists before Source is set below.
             InitializeComponent();
             WelsaNia.Model.clsTesteHttp clsteste = new Model.clsTesteHttp();
-            var teste = clsteste.TestaHttp();
             // Only the exact string "ERRO" from TestaHttp switches to local content; any other
             // result, including null or empty, loads the remote page.
-            if (teste == "ERRO")
+            if (clsteste.TestaHttp() == "ERRO")
             {
                 Browser.Source = clsteste.BrowserLocal();
             }

@@ -25,7 +25,7 @@ namespace WelsaNia
    			// shown. An empty field goes as it is, and the service's refusal is shown the same way.
 			try {
    			string [] novo = DependencyService.Get<IConfig>().IncluirLogin(txtFilial.Text, txtNome.Text?.ToUpper(), txtSenha.Text, pckCargo.Items[pckCargo.SelectedIndex]).Split(';');
-                   	lbLogin.Text = novo[0].ToString();
+                   	lbLogin.Text = novo[0];
 			} catch { DisplayAlert("ERRO", "Servidor não localizado", "Cancelar"); }
 		}
 		
