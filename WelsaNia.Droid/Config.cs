@@ -44,42 +44,36 @@ namespace WelsaNia.Droid
         public string GravarTroca(string EAN,string DESCR,string COD,string QTD,string Filial,int id)
         {
             MeldaRio2.SevenWS servico = new MeldaRio2.SevenWS();
-            string retorno = servico.GravarItem(EAN, COD, DESCR, QTD, Filial, id.ToString(), App.USER);
-            return retorno;
+            return servico.GravarItem(EAN, COD, DESCR, QTD, Filial, id.ToString(), App.USER);
         }
        
         public string Login(string NOME, string SENHA)
         {
             MeldaRio2.SevenWS servico = new MeldaRio2.SevenWS();
-            string retorno = servico.Login(NOME,SENHA);
-            return retorno;
+            return servico.Login(NOME,SENHA);
         }
 
         public string IncluirLogin(string LOJA,string NOME,string SENHA, string CARGO)
         {
             MeldaRio2.SevenWS servico = new MeldaRio2.SevenWS();
-            string retorno = servico.IncluirLogin(LOJA,NOME,SENHA,CARGO);
-            return retorno;
+            return servico.IncluirLogin(LOJA,NOME,SENHA,CARGO);
         }
 
         public string SelectSerie(string LOJA, string NOME, string SERIE)
         {
             MeldaRio2.SevenWS servico = new MeldaRio2.SevenWS();
-            string retorno = servico.SelectSerie(LOJA, NOME, SERIE);
-            return retorno;
+            return servico.SelectSerie(LOJA, NOME, SERIE);
         }
 
         public string SelectApenasSerie (string SERIE)
         {
             MeldaRio2.SevenWS servico = new MeldaRio2.SevenWS();
-            string retorno = servico.SelectApenasSerie(SERIE);
-            return retorno;
+            return servico.SelectApenasSerie(SERIE);
         }
 
         public string TESTE(string EAN)
         {
-            string resultado = VerificaEan(EAN);
-            return resultado;
+            return VerificaEan(EAN);
 
         }
         
@@ -105,26 +99,18 @@ namespace WelsaNia.Droid
         
         public async Task<string> ConsultaNotaEmTransito(string loja)
         {
-            List<ClsNotaEmTransito> lstModelNotaEmTransito = new List<ClsNotaEmTransito>();
             using HttpClient client = new HttpClient();
-            ClsListaNotaEmTransito clsProdutos = new ClsListaNotaEmTransito();
             client.BaseAddress = new Uri(string.Format(App.Servidor + "/", string.Empty));
-            var responseBody = await client.GetStringAsync("meldario/dadosapp/api/App/GetNFTransito?LojaOrigemT=" + loja);
-            string content = responseBody;
-            string outPut = JsonConvert.DeserializeObject(content).ToString();
-            return outPut;
+            string content = await client.GetStringAsync("meldario/dadosapp/api/App/GetNFTransito?LojaOrigemT=" + loja);
+            return JsonConvert.DeserializeObject(content).ToString();
         }
 
         public async Task<string> ConsultaPrdEmTransito(string loja)
         {
-            List<ClsProdutoTransito> lstModelNotaEmTransito = new List<ClsProdutoTransito>();
             HttpClient client = new HttpClient();
-            ClsListaNotaEmTransito clsProdutos = new ClsListaNotaEmTransito();
             client.BaseAddress = new Uri(string.Format(App.Servidor + "/", string.Empty));
-            var responseBody = await client.GetStringAsync("meldario/dadosapp/api/App/GetPRODTransito?LojaDestinoPrd=" + loja);
-            string content = responseBody;
-            string outPut = JsonConvert.DeserializeObject(content).ToString();
-            return outPut;
+            string content = await client.GetStringAsync("meldario/dadosapp/api/App/GetPRODTransito?LojaDestinoPrd=" + loja);
+            return JsonConvert.DeserializeObject(content).ToString();
         }
 
         public DataSet ListaTrocas(string Filial)
@@ -139,37 +125,31 @@ namespace WelsaNia.Droid
 
         public string ListarNFEntradas(string Data, string Loja)
         {
-            string strRec = WSLocal.ListaNotas(Data, Loja);
-            return strRec;    
+            return WSLocal.ListaNotas(Data, Loja);
         }
 
         public string ListarAgrupamento(string Data, string Loja)
         {
-            string strRec = WSLocal.ListaNotasAgrupadas(Data, Loja,App.USER);
-            return strRec;
+            return WSLocal.ListaNotasAgrupadas(Data, Loja,App.USER);
         }
 
         public string IncluirAgrupamento(string CNPJ, string RAZAO,string Data, string Loja)
         {
-            string strRec = WSLocal.GetListarProdutoAgrupadaGerencial(CNPJ,RAZAO, Data, Loja,App.USER);
-            return strRec;
+            return WSLocal.GetListarProdutoAgrupadaGerencial(CNPJ,RAZAO, Data, Loja,App.USER);
         }
         public string ListarProdutosNF(string CodigoEntrada, string Loja)
         {
-            string strRec = WSLocal.GetListarProdutoPorNotaGerencial(CodigoEntrada, Loja,App.USER);
-            return strRec;
+            return WSLocal.GetListarProdutoPorNotaGerencial(CodigoEntrada, Loja,App.USER);
         }
 
         public string ListarProdutoScannerNF(string CodigoEntrada, string Loja,string CodEan)
         {
-            string strRec = WSLocal.GetListarProdutoNFScannerGerencial(CodigoEntrada, Loja, CodEan, App.USER);
-            return strRec;
+            return WSLocal.GetListarProdutoNFScannerGerencial(CodigoEntrada, Loja, CodEan, App.USER);
         }
 
         public string GravarProdutoNF(string CodigoEntrada, string Loja, string CodProd, string Qtd1, string Qtd2, string Qtd3, string Data1, string Data2, string Data3, string EAN)
         {
-            string strRec = WSLocal.AtualizarProdutoNFGerencial2(CodigoEntrada, Loja, CodProd, Qtd1, Qtd2, Qtd3, Data1, Data2, Data3, App.USER, EAN);
-            return strRec;
+            return WSLocal.AtualizarProdutoNFGerencial2(CodigoEntrada, Loja, CodProd, Qtd1, Qtd2, Qtd3, Data1, Data2, Data3, App.USER, EAN);
         }
 
         public async Task<List<WelsaNia.Model.ExpRecebimento>> ListaNFRecebimento(string Data, string Loja)
@@ -177,8 +157,7 @@ namespace WelsaNia.Droid
             List<ExpRecebimento> vRec = new List<ExpRecebimento>();
             using HttpClient client = new HttpClient();
             string link = App.Servidor + "/dadosapi/api/seven/GetListarNF?Data=" + Data + "&Loja=" + Loja.PadLeft(3).Replace(" ", "0");
-            var responseBody = await client.GetStringAsync(link);
-            string content = responseBody;
+            string content = await client.GetStringAsync(link);
 
             List<ExpRecebimento> LstContent = JsonConvert.DeserializeObject<List<ExpRecebimento>>(content.Replace("\"", ""));
 
@@ -192,12 +171,10 @@ namespace WelsaNia.Droid
 
         public async void ListaProdutosNF(string CodigoEntrada, string Loja)
         {
-            List<ExpRecebimento> vRec = new List<ExpRecebimento>();
             HttpClient client = new HttpClient();
             client.Timeout = TimeSpan.FromSeconds(10);
             string link = App.Servidor + "/dadosapi/api/seven/GetListarProdutoPorNota?CodigoNotaEntrada=" + CodigoEntrada + "&Loja=" + Loja.PadLeft(3).Replace(" ", "0");
-            try { var responseBody = await client.GetStringAsync(link);
-                string content = responseBody;
+            try { await client.GetStringAsync(link);
             }
             catch
             {
@@ -207,7 +184,6 @@ namespace WelsaNia.Droid
         {
             List<ExpRecebimento> vRec = new List<ExpRecebimento>();
             using HttpClient client = new HttpClient();
-            List<ExpRecebimento> ProdutoRetorno = new List<ExpRecebimento>();
             client.BaseAddress = new Uri(string.Format(App.Servidor + "/", string.Empty));
             using HttpResponseMessage response = await client.GetAsync("dadosapi/api/seven/GetListarProdutoPorNota?CodigoNotaEntrada="+CodigoEntrada+"&Loja=" + Loja.PadLeft(3).Replace(" ", "0") + "&Uuser" + App.USER);
             return vRec;
@@ -218,11 +194,7 @@ namespace WelsaNia.Droid
             HttpClient client = new HttpClient();
             client.Timeout = TimeSpan.FromSeconds(10);
             string link = App.Servidor + "/meldario/dados/api/seven/GetInventarios?Filial=" + Loja;
-            var responseBody = await client.GetStringAsync(link);
-            string content = responseBody;
-
-           
-            return content;
+            return await client.GetStringAsync(link);
 
         }
 
@@ -231,9 +203,7 @@ namespace WelsaNia.Droid
             var client = new HttpClient();
             client.Timeout = TimeSpan.FromSeconds(10);
             var link = App.Servidor + "/meldario/dados/api/seven/GetIncluirInventarioExterno?InvIDExt="+ CodInventario + "&Filial="+Loja;
-            var responseBody = await client.GetStringAsync(link);
-            var content = responseBody;
-            return content;
+            return await client.GetStringAsync(link);
         }
 
         public string ListarNotaEmTransito(string Filial)
