@@ -105,9 +105,9 @@ namespace WelsaNia
                     // now plus one day. Now carries the time of day, so at 10:00 on the 5th, any
                     // date up to the 6th at 10:00 fails. The pickers bind whole dates, so the
                     // earliest one accepted is the 7th.
-                    if ((Convert.ToDateTime(Lista[x].DataValidade) <= DateTime.Now.AddDays(1) && Convert.ToDecimal("0" + Lista[x].Qtd1.Trim()) > 0) ||
-                            (Convert.ToDateTime(Lista[x].DataValidade2) <= DateTime.Now.AddDays(1) && Convert.ToDecimal("0" + Lista[x].Qtd2.Trim()) > 0) ||
-                            (Convert.ToDateTime(Lista[x].DataValidade3) <= DateTime.Now.AddDays(1) && Convert.ToDecimal("0" + Lista[x].Qtd3.Trim()) > 0))
+                    if ((Lista[x].DataValidade <= DateTime.Now.AddDays(1) && Convert.ToDecimal("0" + Lista[x].Qtd1.Trim()) > 0) ||
+                            (Lista[x].DataValidade2 <= DateTime.Now.AddDays(1) && Convert.ToDecimal("0" + Lista[x].Qtd2.Trim()) > 0) ||
+                            (Lista[x].DataValidade3 <= DateTime.Now.AddDays(1) && Convert.ToDecimal("0" + Lista[x].Qtd3.Trim()) > 0))
                     {
                         await DisplayAlert("Atualização", "Data inválida para o código.:" + Lista[x].CodigoProduto, "Fechar");
                         return false;

@@ -104,14 +104,14 @@ namespace WelsaNia
                 editQtd1.Text = List_Recebemimento[0].Qtd1;
                 editQtd2.Text = List_Recebemimento[0].Qtd2;
                 editQtd3.Text = List_Recebemimento[0].Qtd3;
-                DtValAte1.Date = Convert.ToDateTime(List_Recebemimento[0].DataValidade);
+                DtValAte1.Date = List_Recebemimento[0].DataValidade;
                 // DtValAte1 is already set on the previous line. DtValAte2 and DtValAte3 are set
                 // here.
                 if (!string.IsNullOrEmpty(List_Recebemimento[0].DataValidade.ToString()))
                 {
-                    DtValAte1.Date = Convert.ToDateTime(List_Recebemimento[0].DataValidade);
-                    DtValAte2.Date = Convert.ToDateTime(List_Recebemimento[0].DataValidade2);
-                    DtValAte3.Date = Convert.ToDateTime(List_Recebemimento[0].DataValidade3);
+                    DtValAte1.Date = List_Recebemimento[0].DataValidade;
+                    DtValAte2.Date = List_Recebemimento[0].DataValidade2;
+                    DtValAte3.Date = List_Recebemimento[0].DataValidade3;
                 }
 
                 // Focus is requested from the third quantity to the first. The last call wins, so
